@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class ServerResultPopUp : MonoBehaviour
+{
+	private NavigationManager navigationManagerScript;
+
+	public ServerResultPopUp()
+	{
+	}
+
+	private void Awake()
+	{
+		this.navigationManagerScript = GameObject.Find("NavigationManager").GetComponent<NavigationManager>();
+	}
+
+	private void OnEnable()
+	{
+		if (this.navigationManagerScript.resultPopType == "restore")
+		{
+			base.Invoke("GameQuit", 3f);
+		}
+		else
+		{
+			base.Invoke("ResultPopClose", 3f);
+		}
+	}
+
+	private void Update()
+	{
+	}
+
+	private void ResultPopClose()
+	{
+		this.navigationManagerScript.SuccessSavePopClose();
+	}
+
+	private void GameQuit()
+	{
+		Application.Quit();
+	}
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class WallBattle : MonoBehaviour
+{
+    public string wallName;
+    void OnTriggerStay2D(Collider2D other)
+    {
+        if (!other.gameObject.CompareTag("godattack"))
+        {
+            if (wallName == "top")
+            {
+                other.gameObject.transform.DOLocalMove(new Vector3(0f, -0.7f, 0f), 0.1f).SetEase(Ease.InOutCubic).SetRelative();
+
+            }
+            else if (wallName == "bottom")
+            {
+                other.gameObject.transform.DOLocalMove(new Vector3(0f, 0.7f, 0f), 0.1f).SetEase(Ease.InOutCubic).SetRelative();
+
+            }
+            else if (wallName == "right")
+            {
+                other.gameObject.transform.DOLocalMove(new Vector3(-1f, 0f, 0f), 0.1f).SetEase(Ease.InOutCubic).SetRelative();
+
+            }
+            else if (wallName == "left")
+            {
+                other.gameObject.transform.DOLocalMove(new Vector3(1f, 0f, 0f), 0.1f).SetEase(Ease.InOutCubic).SetRelative();
+
+            }
+
+
+        }
+    }
+}
