@@ -48,7 +48,9 @@ public sealed class GameRun : IDisposable
 		listener.Start();
 		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
 		listener.Stop();
-		var dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
+		var dir = new DirectoryInfo(AppContext.BaseDirectory);
+		while (!Directory.Exists(Path.Combine(dir.FullName, "stubs"))) dir = dir.Parent;
+		var dll = Path.Combine(dir.FullName, "stubs/GameServer/bin/Debug/net10.0/GameServer.dll");
 		var info = new ProcessStartInfo("dotnet", "\"" + dll + "\" --port " + port) { RedirectStandardOutput = true, UseShellExecute = false };
 		foreach (var (name, value) in env) info.Environment[name] = value;
 		server = Process.Start(info);

@@ -7,6 +7,11 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene("Intro", Intro);
 		Engine.RegisterScene("Village", Village);
+		Engine.RegisterScene("Dungeon", Dungeon);
+		Engine.RegisterScene("Battle", Battle);
+		Engine.RegisterScene("Defense", Defense);
+		Engine.RegisterScene("Pvp", Pvp);
+		Engine.RegisterScene("ServerTest", ServerTest);
 	}
 
 	static void Intro()

@@ -109,8 +109,18 @@ public static partial class Scenes
 		alliance.table = Kit.Make<UITable>("Table", alliance.gameObject);
 		alliance.app = AppRow();
 
+		VillageItems(nav, ui);
+		VillagePanels(nav, ui);
+		VillageDefense(nav, ui);
+		VillageServer(nav, ui);
 		Kit.FillEmpty();
 	}
+
+	// What each part of the village adds to the scene, in its own file.
+	static partial void VillageItems(NavigationManager nav, GameObject ui);
+	static partial void VillagePanels(NavigationManager nav, GameObject ui);
+	static partial void VillageDefense(NavigationManager nav, GameObject ui);
+	static partial void VillageServer(NavigationManager nav, GameObject ui);
 
 	/// <summary>The pop-up object that NavigationManager's field names, made once under the UI root and closed.</summary>
 	static GameObject Popup(NavigationManager nav, string field, GameObject ui)
