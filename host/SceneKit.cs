@@ -29,12 +29,13 @@ public static class Kit
 
 	public static GameObject Tagged(this GameObject go, string tag) { go.tag = tag; return go; }
 
-	/// <summary>A prefab: outside the scene, never woken; its clones wake. Carries a sprite and the given scripts.</summary>
+	/// <summary>A prefab: outside the scene, never woken; its clones wake. Carries a sprite, its renderer and the given scripts.</summary>
 	public static GameObject Prefab(string name, string tag = null, params Type[] scripts)
 	{
 		var go = Engine.Prefab(name);
 		if (tag != null) go.tag = tag;
 		go.AddComponent<tk2dSprite>();
+		go.AddComponent<Renderer>();
 		foreach (var s in scripts) go.AddComponent(s);
 		return go;
 	}

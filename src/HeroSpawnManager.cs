@@ -91,6 +91,7 @@ public class HeroSpawnManager : MonoBehaviour {
 				heroManagerScript.AddHeroInstantiate (random);
 				
 				spawnNowNum --;
+				StatController.instance.SetPrefs ("spawnNowNumSaved", spawnNowNum);
 				RefreshSpawnCountLabel ();
 
 				//mission

@@ -22,10 +22,10 @@ public static partial class Scenes
 		var heroes = Kit.Make<HeroManager>("HeroManager");
 		heroes.limitHeroNum = 40;
 		heroes.heroObjectList = Kit.Prefabs(40, VillageHero);
-		heroes.heroAttackObject = Kit.Prefabs(3, n => Effect("heroAttackEffect" + n, typeof(AttackEffect)));
+		heroes.heroAttackObject = Kit.Prefabs(4, n => Effect("heroAttackEffect" + n, typeof(HeroAttack)));
 		heroes.heroSpawnEffect = Effect("heroSpawnEffect");
 		heroes.heroEvolutionEffect = Effect("heroEvolutionEffect");
-		heroes.newHeroEffect = Effect("newHeroEffect");
+		heroes.newHeroEffect = Effect("newHeroEffect", typeof(EffectsInside)).Tagged("Firework");
 
 		Kit.Make<HeroSpawnManager>("HeroSpawnManager", ui);
 		var upgrades = Kit.Make<ItemUpgradeManager>("ItemUpgradeManager");
@@ -38,9 +38,9 @@ public static partial class Scenes
 		rare.rareHeroTypeAmount = 30;
 		rare.rareHeroInTown = Kit.Prefabs(30, n => Kit.Prefab("rareHero" + n, "rarehero_intown", typeof(RareHeroControl)).Body());
 		foreach (var (r, n) in rare.rareHeroInTown.Select((r, i) => (r, i + 1))) r.GetComponent<RareHeroControl>().rareheroIdNum = n;
-		rare.rareHeroAttackObject = Kit.Prefabs(30, n => Effect("rareHeroAttackEffect" + n, typeof(AttackEffect)));
+		rare.rareHeroAttackObject = Kit.Prefabs(30, n => Effect("rareHeroAttackEffect" + n, typeof(HeroAttack)));
 		var defense = Kit.Make<DefenseManager>("DefenseManager");
-		defense.bossCollection = Kit.Prefabs(10, n => Kit.Prefab("Boss" + n + "Mob", "boss", typeof(BossControl), typeof(tk2dSpriteAnimator)).Body(2, 2));
+		defense.bossCollection = Kit.Prefabs(10, n => Kit.Prefab("Boss" + n + "Mob", "boss", typeof(BossControl), typeof(tk2dSpriteAnimator)));
 		defense.destroyEffect = Effect("bossDestroyEffect");
 		defense.damageEffect = Effect("bossDamageEffect");
 		defense.coinObject = Effect("coinObject", typeof(GoldAnimation));
@@ -141,10 +141,10 @@ public static partial class Scenes
 		return hero;
 	}
 
-	/// <summary>An effect prefab: a sprite with the given scripts, or EffectsInside where none is given.</summary>
+	/// <summary>An effect prefab: a sprite with the given scripts, or EffectsInstantiate (gone after 0.6 s) where none is given.</summary>
 	static GameObject Effect(string name, params Type[] scripts)
 	{
-		return Kit.Prefab(name, null, scripts.Length > 0 ? scripts : new[] { typeof(EffectsInside) });
+		return Kit.Prefab(name, null, scripts.Length > 0 ? scripts : new[] { typeof(EffectsInstantiate) });
 	}
 
 	/// <summary>The promotion list's row template: GameIcon, GameName, Btn/BtImg and Btn/text.</summary>
@@ -155,7 +155,7 @@ public static partial class Scenes
 		Kit.Make<UILabel>("GameName", row);
 		var button = Kit.Obj("Btn", row);
 		Kit.Make<UISprite>("BtImg", button);
-		Kit.Make<UILabel>("text", button);
+		Kit.Make<UILabel>("text", button).text = "보상받기";
 		return row;
 	}
 }

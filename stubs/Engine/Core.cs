@@ -140,7 +140,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return "unique-" + (Environment.GetEnvironmentVariable("ANDROID_ID") ?? "device1"); } }
+		// as on Android: the MD5 of the device's android_id, in hex
+		public static string deviceUniqueIdentifier { get { return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.GetEnvironmentVariable("ANDROID_ID") ?? "device1"))).ToLowerInvariant(); } }
 	}
 
 	public enum KeyCode { None, Escape, Space, Return, Mouse0 }

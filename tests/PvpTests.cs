@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class PvpTests
+{
+	// Registers a nickname through the village's PvP entry and opens the Pvp lounge.
+	static void EnterPvp(GameRun game, string nick)
+	{
+		game.Run("wait 1");
+		game.Run("click ServerDataManager PvpEnterButton");
+		game.Run("type nickNameInput " + nick);
+		game.Run("click ServerDataManager NickNameSave");
+		game.Run("click ServerDataManager PvpEnterButton");
+		game.Run("wait 0.5");
+		Assert.True(game.Run("scene").StartsWith("Pvp:"), string.Join("\n", game.Log));
+	}
+
+	static void SeatFirstHero(GameRun game)
+	{
+		game.Run("click PvpManager SeatSelectAction 1");
+		Assert.Contains("basicMemberList active", game.Run("show basicMemberList"));
+		game.Run("click Basic1 MemberChageAction");
+		Assert.Equal("1", game.Run("pref pvpHeroSit1"));
+		Assert.Contains("rankingPop active", game.Run("show rankingPop"));
+	}
+
+	/// <summary>Two players: the second plays against the team the first uploaded, and the dragon wins it.</summary>
+	static GameRun BattleAgainstAnotherPlayer(string otherPrefs)
+	{
+		var game = new GameRun("Intro", true, ("PLAYER_ID", "rival"));
+		EnterPvp(game, "Rival");
+		SeatFirstHero(game);
+		game.Restart();
+		game.Run("wait 1");
+		game.Run("click ServerDataManager PvpEnterButton");
+		game.Run("wait 0.5");
+		Environment.SetEnvironmentVariable("PLAYER_ID", "me");
+		Environment.SetEnvironmentVariable("PREFS_FILE", otherPrefs);
+		game.Restart();
+		EnterPvp(game, "Me");
+		SeatFirstHero(game);
+		Assert.Equal("Me", game.Run("show nickNameLabel").Split('"')[1]);
+		Assert.Contains("text=\"5\"", game.Run("show ticketLabel"));
+		game.Run("click PvpBattleManager PvpPlayAction");
+		Assert.Equal("1", game.Run("count userhero1"));
+		Assert.Equal("1", game.Run("count opphero1"));
+		return game;
+	}
+
+	[Fact]
+	public void TheDragonBurnsTheOpponentAndTheWinGoesToTheServer()
+	{
+		var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		using (var game = BattleAgainstAnotherPlayer(prefs))
+		{
+			game.Run("click PvpBattleManager DracarysButton");
+			game.Run("wait 3");
+			Assert.Equal("0", game.Run("count opphero1"));
+			Assert.Equal("0", game.Run("count userhero1"));
+			Assert.Contains("text=\"win\"", game.Run("show resultLabel"));
+			Assert.Contains("text=\"4\"", game.Run("show ticketLabel"));
+			Assert.Contains("text=\"10\"", game.Run("show scoreLabel"));
+			Assert.Equal(2, HeroInfoManager.Instance.fireCount);
+			Assert.Empty(Engine.Errors);
+		}
+		File.Delete(prefs);
+	}
+
+	[Fact]
+	public void FireIsSpentOnlyWhileNotInfiniteAndALostBattleScoresNothing()
+	{
+		var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		using (var game = BattleAgainstAnotherPlayer(prefs))
+		{
+			var battle = GameObject.Find("PvpBattleManager").GetComponent<PvpBattleManager>();
+			HeroInfoManager.Instance.fireInfinite = 1;
+			battle.DracarysButton();
+			Assert.Equal(3, HeroInfoManager.Instance.fireCount);
+			HeroInfoManager.Instance.fireInfinite = 0;
+			HeroInfoManager.Instance.fireCount = 0;
+			battle.DracarysButton();
+			game.Run("wait 0.1");
+			Assert.Equal(4, HeroInfoManager.Instance.fireCount);
+			GameObject.FindGameObjectWithTag("userhero1").SendMessage("DestroyHero");
+			game.Run("wait 0.1");
+			Assert.Equal("lose", HeroInfoManager.Instance.pvpResultString);
+			Assert.False(HeroInfoManager.Instance.pvpPlayMode);
+			Assert.Equal("0", game.Run("count opphero1"));
+			Assert.Contains("text=\"0\"", game.Run("show scoreLabel"));
+		}
+		File.Delete(prefs);
+	}
+}
