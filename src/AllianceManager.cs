@@ -93,9 +93,9 @@ public class AllianceManager : MonoBehaviour {
 			{
 				StartCoroutine(IE_GetList());
 			}
+			StatController.instance.SetPrefs(clickgame, 1);
 			clickgame = string.Empty;
 			StatController.instance.SetPrefs("clickgame", clickgame);
-			StatController.instance.SetPrefs(clickgame, 1);
 		}
 		else
 		{

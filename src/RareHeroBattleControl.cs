@@ -104,7 +104,7 @@ public class RareHeroBattleControl : MonoBehaviour
         Vector3 effectPosition = new Vector3(effectPosX, effectPosY, 0f);
         Instantiate(battleHeroManagerScript.heroDamageEffect, effectPosition, Quaternion.identity);
 
-        int damageSum = godManagerScript.godEnergyNumFinal;
+        int damageSum = godManagerScript.godAttackNumFinal;
         damageNumLabel.text = "-" + damageSum.ToString();
 
         float effectPosX1 = gameObject.transform.position.x - 1f;
@@ -123,7 +123,7 @@ public class RareHeroBattleControl : MonoBehaviour
     {
         if (heroNowEnergy > 0)
         {
-            heroNowEnergy = heroNowEnergy - godManagerScript.godEnergyNumFinal;
+            heroNowEnergy = heroNowEnergy - godManagerScript.godAttackNumFinal;
             float reduceSlider = (float)heroNowEnergy / (float)heroMaxEnergy;
             heroEnergybar.Value = reduceSlider;
         }

@@ -134,7 +134,7 @@ public class SlimeManager : MonoBehaviour {
 			int monPercentNum = HeroInfoManager.Instance.powerUpNowNum_Ring;
 			int monResultEnergyNum = monPlusEnergyNum - (monPlusEnergyNum * monPercentNum / 100);
 
-			slimeMaxEnergy = monPlusEnergyNum;
+			slimeMaxEnergy = monResultEnergyNum;
 
 			// Slime & Monster 공격력 // 방패 아이템 착용시에 감소 효과를 줌
 			int monDefaultPowerNum = (int)CsvLoader.Instance.monData [target] ["MonPower"];
@@ -196,7 +196,7 @@ public class SlimeManager : MonoBehaviour {
 					// 슬라임의 경우에는 첫 클리어시 루비, 그 외에는 골드를 획득함.
 
 					int slimeClearNumSaved = StatController.instance.GetPrefsInt ("slimeClearNumSaved");
-					int slimeRewardNumSaved = StatController.instance.GetPrefsInt ("slimeClearNumSaved");
+					int slimeRewardNumSaved = StatController.instance.GetPrefsInt ("slimeRewardNumSaved");
 
 					if (slimeTargetNum > slimeClearNumSaved && slimeTargetNum > slimeRewardNumSaved) {
 						// 첫 슬라임인 경우
