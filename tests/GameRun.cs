@@ -22,7 +22,7 @@ public sealed class GameRun : IDisposable
 	public GameRun(string scene = "Intro", bool withServer = false, params (string, string)[] env)
 	{
 		Environment.SetEnvironmentVariable("PREFS_FILE", prefs);
-		foreach (var name in new[] { "GAME_SERVER", "OFFLINE", "ANDROID_ID", "PLAYER_ID", "INSTALLED_APPS", "LANGUAGE" })
+		foreach (var name in new[] { "GAME_SERVER", "OFFLINE", "ANDROID_ID", "PLAYER_ID", "INSTALLED_APPS", "LANGUAGE", "STUB_COUPONS", "STUB_BLACKLIST", "STUB_PVP_REWARD", "STUB_CPI_APPS" })
 			Environment.SetEnvironmentVariable(name, null);
 		foreach (var (name, value) in env) Environment.SetEnvironmentVariable(name, value);
 		if (withServer) StartServer(env);

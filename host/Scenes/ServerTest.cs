@@ -6,6 +6,8 @@ public static partial class Scenes
 	static void ServerTest()
 	{
 		Kit.KeptManagers();
+		var test = Kit.Make<ServerTest>("ServerTest");
+		test.debugingLabel = Kit.Make<UILabel>("debugingLabel", test.gameObject);
 		Kit.FillEmpty();
 	}
 }
