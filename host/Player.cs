@@ -132,7 +132,7 @@ public class Player
 			var ps = m.GetParameters();
 			object[] args = ps.Length == 0 ? null : new[] { Convert(arg, ps[0].ParameterType) };
 			try { m.Invoke(c, args); }
-			catch (TargetInvocationException e) { Engine.Errors.Add(e.InnerException); Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + "\n" + e.InnerException.StackTrace); }
+			catch (TargetInvocationException e) { Engine.ReportException(e.InnerException); }
 		}
 		return found;
 	}

@@ -9,8 +9,7 @@ public class BattleTests
 	{
 		var game = new GameRun();
 		game.Run("wait 1");
-		foreach (var (key, value) in prefs) StatController.instance.SetPrefs(key, value);
-		game.Restart("Village");
+		game.Save(prefs);
 		game.Run("click NavigationManager GodBattlePopOpen");
 		return game;
 	}

@@ -42,6 +42,13 @@ public sealed class GameRun : IDisposable
 		Player.Start(scene);
 	}
 
+	/// <summary>Writes values into the save and starts the village again, as a player whose save holds them.</summary>
+	public void Save(params (string key, int value)[] prefs)
+	{
+		foreach (var (key, value) in prefs) StatController.instance.SetPrefs(key, value);
+		Restart("Village");
+	}
+
 	void StartServer((string, string)[] env)
 	{
 		var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -7,8 +7,7 @@ public class VillageDefenseTests
 	static GameRun Village(params (string, int)[] prefs)
 	{
 		var game = new GameRun("Village");
-		foreach (var (key, value) in prefs) StatController.instance.SetPrefs(key, value);
-		game.Restart("Village");
+		game.Save(prefs);
 		game.Run("wait 0.1");
 		return game;
 	}

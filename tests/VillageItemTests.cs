@@ -15,8 +15,7 @@ public class VillageItemTests
 
 	static void Save(GameRun game, params (string, int)[] prefs)
 	{
-		foreach (var (key, value) in prefs) StatController.instance.SetPrefs(key, value);
-		game.Restart("Village");
+		game.Save(prefs);
 		game.Run("wait 1");
 	}
 

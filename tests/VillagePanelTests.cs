@@ -10,11 +10,7 @@ public class VillagePanelTests
 	GameRun Village(params (string, int)[] prefs)
 	{
 		game = new GameRun("Village");
-		if (prefs.Length > 0)
-		{
-			foreach (var (key, value) in prefs) StatController.instance.SetPrefs(key, value);
-			game.Restart("Village");
-		}
+		if (prefs.Length > 0) game.Save(prefs);
 		Run("wait 0.5");
 		return game;
 	}

@@ -199,7 +199,8 @@ namespace UnityEngine
 			co.done = true;
 		}
 
-		internal static void ReportException(Exception e)
+		/// <summary>Records and logs an exception a script threw, as the engine does.</summary>
+		public static void ReportException(Exception e)
 		{
 			Errors.Add(e);
 			Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
