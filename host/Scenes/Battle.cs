@@ -14,8 +14,8 @@ public static partial class Scenes
 		stage.gameOverPopup = Kit.Obj("gameOverPopup", ui, false);
 		stage.gameOverPopupContents = Kit.Obj("gameOverPopupContents", stage.gameOverPopup, false);
 		stage.gameOverPopupContents.Add<BattleClearPopup>();
-		stage.damageEffect = BattleEffect("damageEffect");
-		stage.destroyEffect = BattleEffect("destroyEffect");
+		stage.damageEffect = Effect("damageEffect");
+		stage.destroyEffect = Effect("destroyEffect");
 		Kit.Make<AdMobBanner>("AdmobManager");
 		Kit.Make<UnityAdsBattleManager>("UnityAdsBattleManager");
 
@@ -32,8 +32,8 @@ public static partial class Scenes
 			return god;
 		});
 		gods.godAttackEffect = Kit.Prefabs(3, n => Kit.Prefab("godAttack" + n, "godattack", typeof(BattleAttackGod)).Body(1, 1, true));
-		gods.damageEffect = BattleEffect("godDamageEffect");
-		gods.disappearEffect = BattleEffect("godDisappearEffect");
+		gods.damageEffect = Effect("godDamageEffect");
+		gods.disappearEffect = Effect("godDisappearEffect");
 		gods.godEnergySet = Kit.Obj("godEnergySet", ui);
 		gods.godEnergySlider = Kit.Make<UISlider>("godEnergySlider", gods.godEnergySet);
 
@@ -53,7 +53,7 @@ public static partial class Scenes
 			return hero;
 		});
 		heroes.rareHeroAttackEffect = Kit.Prefabs(30, n => Kit.Prefab("battleRareHeroAttack" + n, null, typeof(BattleAttackHero)));
-		heroes.heroDamageEffect = BattleEffect("heroDamageEffect");
+		heroes.heroDamageEffect = Effect("heroDamageEffect");
 
 		// Walls where the heroes may be dragged to, clear of one another.
 		BattleWall("top", 0, 3.5f, 14, 1);
@@ -66,11 +66,5 @@ public static partial class Scenes
 	static void BattleWall(string side, float x, float y, float w, float h)
 	{
 		Kit.Obj("Wall_" + side).At(x, y).Body(w, h, true).Add<WallBattle>().wallName = side;
-	}
-
-	/// <summary>An effect that lives 0.6 s.</summary>
-	static GameObject BattleEffect(string name)
-	{
-		return Effect(name, typeof(EffectsInstantiate));
 	}
 }

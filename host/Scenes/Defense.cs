@@ -16,9 +16,9 @@ public static partial class Scenes
 		enemies.defenseEnemyLeftSet = new[] { DefenseEnemy("enemyLeft", "EnemyLeft", "left") };
 		enemies.enemyDestroyRight = new[] { DefenseEnemyDestroy("enemyDestroyRight", "right") };
 		enemies.enemyDestroyLeft = new[] { DefenseEnemyDestroy("enemyDestroyLeft", "left") };
-		enemies.attackEffectRight = Effect("attackEffectRight", typeof(EffectsInstantiate));
-		enemies.attackEffectLeft = Effect("attackEffectLeft", typeof(EffectsInstantiate));
-		enemies.attackEffectAdd = Effect("attackEffectAdd", typeof(EffectsInstantiate));
+		enemies.attackEffectRight = Effect("attackEffectRight");
+		enemies.attackEffectLeft = Effect("attackEffectLeft");
+		enemies.attackEffectAdd = Effect("attackEffectAdd");
 
 		Kit.Obj("AttackRight").At(1.2f, -0.2f).Body(1.6f, 1f, true).Add<AttackRight>();
 		Kit.Obj("AttackLeft").At(-1.2f, -0.2f).Body(1.6f, 1f, true).Add<AttackLeft>();
@@ -28,7 +28,7 @@ public static partial class Scenes
 		hero.heroSprite.SetSprite("hero1");
 		hero.attackLeftBt = Kit.Obj("attackLeftBt", ui);
 		hero.attackRightBt = Kit.Obj("attackRightBt", ui);
-		hero.heroDamageEffect = Effect("heroDamageEffect", typeof(EffectsInstantiate));
+		hero.heroDamageEffect = Effect("heroDamageEffect");
 		Kit.FillEmpty();
 	}
 

@@ -35,8 +35,8 @@ public static partial class Scenes
 		slimes.slimeInfoUI = Kit.Obj("slimeInfoUI", ui, false);
 		slimes.slimeEnergySlider = Kit.Make<UISlider>("slimeEnergySlider", slimes.slimeInfoUI);
 		slimes.slimeNameLabel = Kit.Make<UILabel>("slimeNameLabel", slimes.slimeInfoUI);
-		slimes.damageEffect = DungeonEffect("slimeDamageEffect");
-		slimes.disappearEffect = DungeonEffect("disappearEffect");
+		slimes.damageEffect = Effect("slimeDamageEffect");
+		slimes.disappearEffect = Effect("disappearEffect");
 		slimes.slimeAttackEffect = Kit.Prefabs(3, n => Kit.Prefab("slimeAttackEffect" + n, "slimeAttack", typeof(SlimeAttackEffect)).Body(0.4f, 0.4f, true));
 		slimes.dungeonBg = Kit.Make<tk2dSprite>("dungeonBg");
 
@@ -45,7 +45,7 @@ public static partial class Scenes
 		team.rareHeroObjectList = Kit.Prefabs(30, n => DungeonHero("RareHero" + n, "rarehero", n, typeof(RareHeroDungeonControl)));
 		team.heroAttackEffect = Kit.Prefabs(4, n => Kit.Prefab("heroAttackEffect" + n, null, typeof(AttackEffect)));
 		team.rareHeroAttackEffect = Kit.Prefabs(30, n => Kit.Prefab("rareHeroAttackEffect" + n, null, typeof(AttackEffect)));
-		team.heroDamageEffect = DungeonEffect("heroDamageEffect");
+		team.heroDamageEffect = Effect("heroDamageEffect");
 
 		Kit.Make<UnityAdsManager>("UnityAdsManager");
 		Kit.Make<AdMobBanner>("AdmobManager");
@@ -101,11 +101,5 @@ public static partial class Scenes
 		var text = Kit.Prefab(name, null, typeof(tk2dTextMesh), typeof(DamageTextObject));
 		text.GetComponent<DamageTextObject>().targetType = targetType;
 		return text.GetComponent<tk2dTextMesh>();
-	}
-
-	/// <summary>A short-lived effect (EffectsInstantiate).</summary>
-	static GameObject DungeonEffect(string name)
-	{
-		return Kit.Prefab(name, null, typeof(EffectsInstantiate));
 	}
 }

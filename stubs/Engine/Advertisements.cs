@@ -1,7 +1,6 @@
 // Stand-in for the Unity Ads plug-in (UnityEngine.Advertisements): ads are supported, ready once initialized, and every
 // ad shown is watched to the end: its result callback gets ShowResult.Finished on the next frame, never inside Show.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -14,13 +13,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-
-		static Advertisement()
-		{
-			Engine.frameHooks.Add(RunPending);
-			Engine.resetHooks.Add(() => { pending.Clear(); isInitialized = false; });
-		}
+		static Advertisement() { Engine.resetHooks.Add(() => isInitialized = false); }
 
 		public static bool isSupported { get { return true; } }
 		public static bool isInitialized { get; private set; }
@@ -37,18 +30,7 @@ namespace UnityEngine.Advertisements
 		{
 			Debug.Log("Advertisement.Show " + placementId);
 			var callback = showOptions?.resultCallback;
-			if (callback != null) pending.Add(new KeyValuePair<int, Action>(Time.frameCount + 1, () => callback(ShowResult.Finished)));
-		}
-
-		static void RunPending()
-		{
-			foreach (var p in pending.ToArray())
-				if (p.Key <= Time.frameCount)
-				{
-					pending.Remove(p);
-					try { p.Value(); }
-					catch (Exception e) { Engine.ReportException(e); }
-				}
+			if (callback != null) Engine.NextFrame(() => callback(ShowResult.Finished));
 		}
 	}
 }

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
@@ -38,7 +37,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return LerpUnclamped(a, b, t); }
 		internal static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) { return a + (b - a) * t; }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
@@ -59,32 +57,12 @@ namespace UnityEngine
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
-	public struct Color
-	{
-		public float r, g, b, a;
-		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white { get { return new Color(1, 1, 1); } }
-	}
-
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI;
 		public static float Round(float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-		public static int RoundToInt(float f) { return (int)Round(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
-		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static int Max(int a, int b) { return Math.Max(a, b); }
-		public static float Clamp(float v, float min, float max) { return Math.Clamp(v, min, max); }
-		public static int Clamp(int v, int min, int max) { return Math.Clamp(v, min, max); }
 		public static float Clamp01(float v) { return Math.Clamp(v, 0f, 1f); }
-		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	}
 
 	public static class Random
@@ -94,16 +72,13 @@ namespace UnityEngine
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return min == max ? min : min < max ? rng.Next(min, max) : rng.Next(max + 1, min + 1); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)rng.NextDouble(); } }
 	}
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledTime, unscaledDeltaTime;
+		public static float time, deltaTime;
 		public static float timeScale = 1f;
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get { return Engine.FrameCount; } }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
 	}
 
 	public static class Debug
@@ -111,12 +86,10 @@ namespace UnityEngine
 		/// <summary>Where the log goes; standard output unless the host or a test points it elsewhere.</summary>
 		public static Action<string> Sink = Console.WriteLine;
 		public static void Log(object message) { Sink(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Sink("Warning: " + message); }
 		public static void LogError(object message) { Sink("Error: " + message); }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
@@ -124,7 +97,6 @@ namespace UnityEngine
 		{
 			get { return Environment.GetEnvironmentVariable("OFFLINE") == "1" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
 		}
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
 		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 	}
@@ -144,7 +116,7 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get { return Convert.ToHexString(System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.GetEnvironmentVariable("ANDROID_ID") ?? "device1"))).ToLowerInvariant(); } }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Mouse0 }
+	public enum KeyCode { None, Escape }
 
 	/// <summary>Input as the host sets it: keys down for one frame, the pointer in screen pixels.</summary>
 	public static class Input
@@ -152,7 +124,6 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
 		public static Vector3 mousePosition;
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static void PressKey(KeyCode key) { down.Add(key); }
 		internal static void EndFrame() { down.Clear(); }
 	}
@@ -170,12 +141,11 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public static class Resources
 	{
-		static readonly string[] extensions = { ".csv", ".txt", ".json", ".bytes" };
+		static readonly string[] extensions = { ".csv", ".txt", ".json" };
 
 		public static Object Load(string path)
 		{
@@ -183,18 +153,16 @@ namespace UnityEngine
 				foreach (var ext in extensions)
 				{
 					var file = Path.Combine(dir, "Resources", path + ext);
-					if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file), bytes = File.ReadAllBytes(file) };
+					if (File.Exists(file)) return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 				}
 			return null;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect, name = texture?.name }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture?.name }; }
 	}
 
 	public class Texture2D : Object
@@ -219,8 +187,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool mute, loop, playOnAwake;
-		public float volume = 1f;
+		public bool mute, loop;
 		public bool isPlaying { get; private set; }
 		public AudioClip lastPlayed;
 		public void Play() { isPlaying = true; lastPlayed = clip; }
@@ -235,7 +202,6 @@ namespace UnityEngine
 	{
 		public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
 	}
 
 	public class Renderer : Component
@@ -245,7 +211,6 @@ namespace UnityEngine
 	}
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 }

@@ -14,6 +14,7 @@ namespace UnityEngine
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		internal static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Action> frameHooks = new List<Action>();
+		static readonly List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
 		static readonly HashSet<GameObject> sleeping = new HashSet<GameObject>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		static bool building;
@@ -56,14 +57,15 @@ namespace UnityEngine
 		}
 		internal static void RequestScene(string name) { pendingScene = name; }
 
+		/// <summary>Runs an answer of a plug-in on the next frame, never inside the call that asked for it.</summary>
+		internal static void NextFrame(Action action) { later.Add(new KeyValuePair<int, Action>(FrameCount + 1, action)); }
+
 		/// <summary>Runs one frame of dt seconds of real time (scaled by Time.timeScale).</summary>
 		public static void Step(float dt)
 		{
 			FrameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.unscaledTime += dt;
 			foreach (var c in LiveBehaviours())
 				if (!c.started && c.enabled && !c.IsDestroyed)
 				{
@@ -91,6 +93,13 @@ namespace UnityEngine
 				else Messages.Call(inv.owner, m, null);
 			}
 			foreach (var hook in frameHooks.ToList()) hook();
+			foreach (var p in later.ToList())
+				if (p.Key <= FrameCount)
+				{
+					later.Remove(p);
+					try { p.Value(); }
+					catch (Exception e) { ReportException(e); }
+				}
 			foreach (var d in destroyQueue.ToList())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 			objects.RemoveAll(o => o.destroyed);
@@ -210,9 +219,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (var go in objects.ToList()) if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); sleeping.Clear(); Errors.Clear();
+			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); sleeping.Clear(); later.Clear(); Errors.Clear();
 			pendingScene = null; QuitRequested = false;
-			Time.time = Time.unscaledTime = 0; Time.timeScale = 1;
+			Time.time = 0; Time.timeScale = 1;
 			PlayerPrefs.Reload();
 			foreach (var reset in resetHooks) reset();
 		}
@@ -243,8 +252,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }
 

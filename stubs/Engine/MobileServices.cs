@@ -2,7 +2,6 @@
 // (player id from PLAYER_ID), game services, analytics, AdMob ads and push notifications. Everything succeeds and
 // logs what it is asked; the answers that come back later (connection, interstitial, push id) arrive on the next frame.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace SA.Common.Pattern
@@ -12,31 +11,6 @@ namespace SA.Common.Pattern
 	{
 		static T instance;
 		public static T Instance { get { return instance ?? (instance = new T()); } }
-	}
-}
-
-/// <summary>Runs the plug-ins' answers on a later frame (in the engine's frame hooks), never inside the call that asked.</summary>
-internal static class MobileServicesLater
-{
-	static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
-
-	static MobileServicesLater()
-	{
-		Engine.frameHooks.Add(Run);
-		Engine.resetHooks.Add(pending.Clear);
-	}
-
-	public static void NextFrame(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount + 1, action)); }
-
-	static void Run()
-	{
-		foreach (var p in pending.ToArray())
-			if (p.Key <= Time.frameCount)
-			{
-				pending.Remove(p);
-				try { p.Value(); }
-				catch (Exception e) { Engine.ReportException(e); }
-			}
 	}
 }
 
@@ -70,7 +44,7 @@ public class GooglePlayConnection : SA.Common.Pattern.Singleton<GooglePlayConnec
 	public void Connect()
 	{
 		Debug.Log("GooglePlayConnection.Connect");
-		MobileServicesLater.NextFrame(() => ActionConnectionResultReceived?.Invoke(new GooglePlayConnectionResult { IsSuccess = true, code = 0 }));
+		Engine.NextFrame(() => ActionConnectionResultReceived?.Invoke(new GooglePlayConnectionResult { IsSuccess = true, code = 0 }));
 	}
 }
 
@@ -105,13 +79,13 @@ public static class UM_AdManager
 	public static void LoadInterstitialAd()
 	{
 		Debug.Log("UM_AdManager.LoadInterstitialAd");
-		MobileServicesLater.NextFrame(() => OnInterstitialLoaded?.Invoke());
+		Engine.NextFrame(() => OnInterstitialLoaded?.Invoke());
 	}
 
 	public static void ShowInterstitialAd()
 	{
 		Debug.Log("UM_AdManager.ShowInterstitialAd");
-		MobileServicesLater.NextFrame(() => OnInterstitialClosed?.Invoke());
+		Engine.NextFrame(() => OnInterstitialClosed?.Invoke());
 	}
 
 	/// <summary>Drops every handler of the interstitial events.</summary>
@@ -140,6 +114,6 @@ public class UM_NotificationController : SA.Common.Pattern.Singleton<UM_Notifica
 	{
 		Debug.Log("UM_NotificationController.RetrieveDevicePushId");
 		var id = "push-" + GooglePlayManager.Instance.player.playerId;
-		MobileServicesLater.NextFrame(() => OnPushIdLoadResult?.Invoke(new UM_PushRegistrationResult { IsSucceeded = true, deviceId = id }));
+		Engine.NextFrame(() => OnPushIdLoadResult?.Invoke(new UM_PushRegistrationResult { IsSucceeded = true, deviceId = id }));
 	}
 }

@@ -29,7 +29,7 @@ public class UITable : MonoBehaviour
 	public void Reposition()
 	{
 		int row = 0;
-		foreach (Transform child in transform)
+		foreach (Transform child in transform.children)
 			if (child.gameObject.activeSelf) child.localPosition = new Vector3(0, -RowHeight * row++, 0);
 	}
 }

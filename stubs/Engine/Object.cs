@@ -85,7 +85,6 @@ namespace UnityEngine
 				if (owner.activeInHierarchy && Engine.Live(owner)) { if (value) Engine.Enable(this); else Engine.Disable(this); }
 			}
 		}
-		public bool isActiveAndEnabled { get { return isEnabled && owner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -104,15 +103,11 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == this && c.root == routine); }
 		public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
 		public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
-		public void StopAllCoroutines() { Engine.coroutines.RemoveAll(c => c.owner == this); }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate }); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public sealed class GameObject : Object
@@ -155,13 +150,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.destroyed) return t; return default(T); }
 		public Component GetComponent(Type type) { foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c; return null; }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() where T : Component
-		{
-			var own = GetComponent<T>();
-			if (own != null) return own;
-			foreach (Transform child in transform) { var found = child.gameObject.GetComponentInChildren<T>(); if (found != null) return found; }
-			return null;
-		}
 
 		public bool CompareTag(string t) { return tag == t; }
 
@@ -203,14 +191,13 @@ namespace UnityEngine
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			return Engine.objects.Where(go => !go.destroyed && go.tag == tag && go.activeInHierarchy).ToArray();
 		}
 	}
 
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		internal Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -225,7 +212,6 @@ namespace UnityEngine
 		}
 		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
 		public Quaternion rotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
@@ -256,11 +242,7 @@ namespace UnityEngine
 			return t;
 		}
 
-		public void Translate(Vector3 v) { position += v; }
-		public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-		public void Rotate(Vector3 euler) { localEulerAngles += euler; }
 		public void Rotate(float x, float y, float z) { localEulerAngles += new Vector3(x, y, z); }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 	}
 
 	// Finds and calls the engine's messages (Awake, Update, OnClick, ...) by name, whatever their visibility.

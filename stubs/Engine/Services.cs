@@ -91,7 +91,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; dirty = true; }
 		public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; dirty = true; }
 		public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value ?? ""; dirty = true; }
-		public static void DeleteKey(string key) { Remove(key); dirty = true; }
 		static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
 		public static void Save() { dirty = true; Flush(); }
 
@@ -109,17 +108,14 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-		public string url { get; private set; }
 		public string text { get; private set; } = "";
 		public byte[] bytes { get; private set; } = new byte[0];
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public Texture2D texture { get { return Texture2D.FromBytes(bytes); } }
 
 		public WWW(string url)
 		{
-			this.url = url;
 			var uri = new Uri(url);
 			var server = Environment.GetEnvironmentVariable("GAME_SERVER");
 			if (uri.Host.EndsWith(".example"))
