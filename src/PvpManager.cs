@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // PVP 라운지: 팀 구성, 티켓, 점수, 랭킹.
 // 1~7번 자리는 일반 영웅, 8~10번 자리는 레어 영웅. pvpHeroSit<n> 에 영웅 번호(빈 자리는 0)를 저장합니다.
@@ -103,7 +104,7 @@ public class PvpManager : MonoBehaviour {
 	}
 
 	int[] RemainMember(int firstSeat, int lastSeat, int[] owned){
-		var remain = new System.Collections.Generic.List<int> ();
+		var remain = new List<int> ();
 		for (int i = 0; i < owned.Length; i++) {
 			if (owned [i] > 0 && System.Array.IndexOf (pvpHeroMemberNum, i + 1, firstSeat, lastSeat - firstSeat) < 0)
 				remain.Add (i + 1);
@@ -129,5 +130,14 @@ public class PvpManager : MonoBehaviour {
 	public void AutoPvpPlayRun(){
 		if (HeroInfoManager.Instance.pvpAutoPlay == "on" && pvpPlayTicket > 0)
 			pvpBattleManagerScript.PvpPlayAction ();
+	}
+
+	// 자동 전투 버튼: pvpAutoPlay 를 켜고 끕니다.
+	public void AutoPvpPlayOnOff(){
+		if (HeroInfoManager.Instance.pvpAutoPlay == "on")
+			HeroInfoManager.Instance.pvpAutoPlay = "off";
+		else
+			HeroInfoManager.Instance.pvpAutoPlay = "on";
+		SoundManager.Instance.PlaySound (SoundManager.Instance.hitButton);
 	}
 }

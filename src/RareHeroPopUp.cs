@@ -14,4 +14,9 @@ public class RareHeroPopUp : MonoBehaviour {
 		detailHeroSprite.spriteName = "nhero" + rareHeroNum.ToString();
 		detailHeroLevelLabel.text = HeroInfoManager.Instance.rareHeroLevelNum[rareHeroNum-1].ToString();
 	}
+
+	public void DetailViewPopUpClose(){
+		rareHeroList.SetActive(true);
+		rareHeroDetail.SetActive(false);
+	}
 }

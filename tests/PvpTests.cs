@@ -49,6 +49,7 @@ public class PvpTests
 		return game;
 	}
 
+	// J19
 	[Fact]
 	public void TheDragonBurnsTheOpponentAndTheWinGoesToTheServer()
 	{
@@ -63,6 +64,16 @@ public class PvpTests
 			Assert.Contains("text=\"4\"", game.Run("show ticketLabel"));
 			Assert.Contains("text=\"10\"", game.Run("show scoreLabel"));
 			Assert.Equal(2, HeroInfoManager.Instance.fireCount);
+
+			game.Run("click PvpManager AutoPvpPlayOnOff");
+			game.Run("click PvpBattleManager PvpPlayAction");
+			game.Run("click PvpManager AutoPvpPlayOnOff");
+			game.Run("wait 30");
+			Assert.Contains("text=\"3\"", game.Run("show ticketLabel"));
+			game.Run("click PvpManager AutoPvpPlayOnOff");
+			game.Run("click PvpBattleManager PvpPlayAction");
+			game.Run("wait 90");
+			Assert.Contains("text=\"0\"", game.Run("show ticketLabel"));
 			Assert.Empty(Engine.Errors);
 		}
 		File.Delete(prefs);

@@ -35,6 +35,9 @@ public class VillageDefenseTests
 		Assert.Contains("rareHeroList inactive", game.Run("show rareHeroList"));
 		Assert.Contains("spriteName=\"nhero5\"", game.Run("show rareHeroDetail/detailHeroSprite"));
 		Assert.Contains("text=\"3\"", game.Run("show rareHeroDetail/detailHeroLevelLabel"));
+		game.Run("click RareHeroPopUp DetailViewPopUpClose");
+		Assert.Contains("rareHeroList active", game.Run("show rareHeroList"));
+		Assert.Contains("rareHeroDetail inactive", game.Run("show rareHeroDetail"));
 		Assert.Empty(Engine.Errors);
 	}
 
