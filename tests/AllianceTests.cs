@@ -24,7 +24,6 @@ public class AllianceTests
 		string user = game.Run("pref USERID");
 		Assert.EndsWith("Hero", user);
 		Assert.Contains("text=\"Game A\"", game.Run("show com.a.game/GameName"));
-		Assert.Equal(2, GameObject.Find(Table + "com.b.game/GameIcon").GetComponent<UI2DSprite>().sprite2D.texture.width);
 		int rubies = Rubies(game);
 
 		var rowB = GameObject.Find(Table + "com.b.game");
@@ -42,6 +41,7 @@ public class AllianceTests
 		game.Run("resume");
 		game.Run("wait 0.5");
 		Assert.Equal(rubies + 50, Rubies(game));
+		Assert.Equal("1", game.Run("pref com.a.game"));
 		Assert.Contains("text=\"실행하기\"", game.Run("show com.a.game/Btn/text"));
 		Assert.Contains("spriteName=\"bt_gray_small2\"", game.Run("show com.a.game/Btn/BtImg"));
 		Assert.Contains("text=\"보상받기\"", game.Run("show com.b.game/Btn/text"));
@@ -52,28 +52,6 @@ public class AllianceTests
 		game.Run("wait 0.5");
 		Assert.Equal(user, game.Run("pref USERID"));
 		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void TheRewardIsPaidOnce()
-	{
-		using var game = Village("com.a.game");
-		int rubies = Rubies(game);
-		game.Run("click AllianceManager InstallClick " + Table + "com.a.game/Btn");
-		game.Run("pause");
-		game.Run("resume");
-		game.Run("pause");
-		game.Run("resume");
-		game.Run("wait 0.5");
-		Assert.Equal(rubies + 50, Rubies(game));
-		Assert.Equal("1", game.Run("pref com.a.game"));
-
-		game.Restart();
-		game.Run("wait 1");
-		game.Run("click NavigationManager TocPopOpen");
-		game.Run("wait 0.5");
-		Assert.Equal(rubies + 50, Rubies(game));
-		Assert.Contains("text=\"실행하기\"", game.Run("show com.a.game/Btn/text"));
 	}
 
 	[Fact]

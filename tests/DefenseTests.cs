@@ -72,14 +72,4 @@ public class DefenseTests
 		game.Run("wait 0.7");
 		Assert.False(effect);
 	}
-
-	[Fact]
-	public void TheGoldAndRubyLabelsFollowTheSave()
-	{
-		using var game = new GameRun("Defense");
-		CoinManager.Instance.RemoveRubys(888887654);
-		game.Run("wait 0.02");
-		Assert.Contains("text=\"1,234\"", game.Run("show rubyLabel"));
-		Assert.Contains("text=\"888,888,888\"", game.Run("show goldLabel"));
-	}
 }

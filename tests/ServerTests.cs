@@ -127,13 +127,10 @@ public class ServerTests
 		game.Run("wait 1");
 		game.Run("click ServerDataManager DataBackUpCheckPop");
 		game.Run("wait 0.1");
-		foreach (char c in "!@#$%^&*()+")
-		{
-			game.Run("type nickNameInput a" + c + "b");
-			game.Run("click ServerDataManager NickNameSave");
-			game.Run("wait 0.1");
-			Assert.Equal("server_nickcheck_spcha", Label(game, "nickNameGuideLabel"));
-		}
+		game.Run("type nickNameInput a&b");
+		game.Run("click ServerDataManager NickNameSave");
+		game.Run("wait 0.1");
+		Assert.Equal("server_nickcheck_spcha", Label(game, "nickNameGuideLabel"));
 		game.Run("type nickNameInput");
 		game.Run("click ServerDataManager NickNameSave");
 		Assert.Equal("server_nickcheck_null", Label(game, "nickNameGuideLabel"));

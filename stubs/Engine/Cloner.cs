@@ -24,14 +24,14 @@ namespace UnityEngine
 			root.name = source.name + "(Clone)";
 			root.transform.localPosition = source.transform.position;
 			if (position.HasValue) root.transform.position = position.Value;
-			if (rotation.HasValue) root.transform.rotation = rotation.Value;
+			if (rotation.HasValue) root.transform.localEulerAngles = rotation.Value.eulerAngles;
 			if (Engine.Live(root) && root.activeInHierarchy) Engine.SetTreeEnabled(root, true);
 			return map[original];
 		}
 
 		static GameObject CloneTree(GameObject source, Dictionary<Object, Object> map)
 		{
-			var go = new GameObject(source.name) { tag = source.tag, layer = source.layer, active = source.active };
+			var go = new GameObject(source.name) { tag = source.tag, active = source.active };
 			map[source] = go;
 			var t = go.transform;
 			map[source.transform] = t;

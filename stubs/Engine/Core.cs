@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
@@ -47,8 +46,6 @@ namespace UnityEngine
 	{
 		public Vector3 eulerAngles;
 		public static Quaternion identity { get { return new Quaternion(); } }
-		public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
-		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 	}
 
 	public struct Rect

@@ -9,7 +9,7 @@ namespace DG.Tweening
 	public delegate void TweenCallback();
 
 	public enum Ease { Linear, InOutQuad, InOutCubic, InOutQuint, InOutCirc, OutCirc, OutCubic, InOutFlash }
-	public enum LoopType { Restart, Yoyo }
+	public enum LoopType { Yoyo }
 	/// <summary>LocalAxisAdd: the given angles are added to the current ones.</summary>
 	public enum RotateMode { LocalAxisAdd }
 

@@ -169,7 +169,6 @@ namespace UnityEngine
 		static void MarkDestroyed(GameObject go)
 		{
 			go.destroyed = true;
-			foreach (var c in go.components) Messages.Send(c, "OnDestroy");
 			foreach (var child in go.transform.children) MarkDestroyed(child.gameObject);
 		}
 
@@ -240,7 +239,6 @@ namespace UnityEngine
 		internal int frame;
 		internal Coroutine waitingOn;
 		internal bool done;
-		internal string methodName;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction

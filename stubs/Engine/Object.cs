@@ -33,12 +33,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Cloner.Clone(original, position, rotation); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object
-		{
-			var clone = (T)Cloner.Clone(original, null, null);
-			Cloner.RootOf(clone).transform.SetParent(parent);
-			return clone;
-		}
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t)
@@ -66,10 +60,7 @@ namespace UnityEngine
 		internal override bool IsDestroyed { get { return destroyed || owner == null || owner.destroyed; } }
 
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public bool CompareTag(string t) { return owner.CompareTag(t); }
-		public void SendMessage(string methodName) { owner.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -96,18 +87,13 @@ namespace UnityEngine
 			var m = Messages.Find(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-			var c = Engine.StartCoroutine(this, routine);
-			if (c != null) c.methodName = methodName;
-			return c;
+			return Engine.StartCoroutine(this, routine);
 		}
 		public void StopCoroutine(IEnumerator routine) { Engine.coroutines.RemoveAll(c => c.owner == this && c.root == routine); }
-		public void StopCoroutine(string methodName) { Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName); }
-		public void StopCoroutine(Coroutine routine) { Engine.coroutines.Remove(routine); }
 
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, rate = repeatRate }); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 	}
 
 	public sealed class GameObject : Object
@@ -115,7 +101,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true, kept, prefab;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
@@ -211,7 +196,6 @@ namespace UnityEngine
 			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
 		}
 		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-		public Quaternion rotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }

@@ -11,12 +11,11 @@ namespace UnityEngine
 	public class Collider2D : Behaviour
 	{
 		public bool isTrigger;
-		public Vector2 offset;
 		internal virtual Vector2 Size { get { return new Vector2(1, 1); } }
 
 		internal bool Overlaps(Collider2D other)
 		{
-			Vector3 a = transform.position + (Vector3)offset, b = other.transform.position + (Vector3)other.offset;
+			Vector3 a = transform.position, b = other.transform.position;
 			Vector3 sa = Vector3.Scale(Size, transform.lossyScale), sb = Vector3.Scale(other.Size, other.transform.lossyScale);
 			return Math.Abs(a.x - b.x) * 2 <= Math.Abs(sa.x) + Math.Abs(sb.x) && Math.Abs(a.y - b.y) * 2 <= Math.Abs(sa.y) + Math.Abs(sb.y);
 		}
@@ -148,7 +147,6 @@ namespace UnityEngine
 			{
 				case "getContentResolver": result = new AndroidJavaObject("android.content.ContentResolver"); break;
 				case "getPackageManager": result = new AndroidJavaObject("android.content.pm.PackageManager"); break;
-				case "getPackageName": result = "com.game.village"; break;
 				case "getLaunchIntentForPackage":
 					var installed = (Environment.GetEnvironmentVariable("INSTALLED_APPS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries);
 					if (installed.Contains((string)args[0])) result = new AndroidJavaObject("android.content.Intent", args[0]);

@@ -18,7 +18,7 @@ public class Player
 	// PvP
 	public bool pvp;
 	public string seat, attack, energy, speed;
-	public int clearDungeon, score, plays;
+	public int clearDungeon, score;
 	public int tickets = 5;
 	public int fireCount = 3;
 	public bool rewarded;
@@ -219,7 +219,7 @@ public static class GameServer
 
 		switch (type)
 		{
-		// ---- game-server.example/heroevo_server.php (ServerDataManager)
+		// ---- ServerDataManager
 		case "devicechecking":
 			if (blackList.Contains(id))
 				return "BlackList";
@@ -267,7 +267,7 @@ public static class GameServer
 				return "Key Error";
 			return Download(id, type.Substring(0, type.IndexOf("data")));
 
-		// ---- game-server.example/heroevo_shop.php, heroevo_dailycoupon.php (ServerDataManager, ServerShopManager)
+		// ---- ServerDataManager, ServerShopManager
 		case "pushdata_upload":
 		case "pushdataTest_upload":
 			if (!KeyOk(q, "SALT_PLACEHOLDER" + id + "pushdata"))
@@ -286,7 +286,7 @@ public static class GameServer
 				return "NoCoupon";
 			return P(id).coupons.Add(code) ? gift : "Used";
 
-		// ---- pvp-server.example/heroevo_pvp.php (PvpServerManager)
+		// ---- PvpServerManager
 		case "pvpmemberdata_upload":
 			if (!KeyOk(q, "KEY_SALT_PLACEHOLDER" + id + Get(q, "ClearDungeon")))
 				return "Key_Error";
@@ -305,11 +305,12 @@ public static class GameServer
 			p = P(id);
 			p.pvp = true;
 			p.clearDungeon = Int(q, "ClearDungeon");
-			p.plays += Int(q, "PlayCount");
 			p.score += Int(q, "GetPvpScore");
 			p.tickets = Math.Max(0, p.tickets - Int(q, "TicketUsed"));
 			p.fireCount = Math.Max(0, p.fireCount + Int(q, "FireCharge") - Int(q, "FireUsed"));
-			return string.Format("{0};{1};{2};{3};{4}", p.nick, p.tickets, p.score, 0, p.fireCount);
+			// fireInfinite: a DragonPack above 0 in the stored shop upload
+			bool dragonPack = Download(id, "shop").Split('&').Any(f => f.StartsWith("DragonPack=") && int.TryParse(f.Substring(11), out int n) && n > 0);
+			return string.Format("{0};{1};{2};{3};{4}", p.nick, p.tickets, p.score, dragonPack ? 1 : 0, p.fireCount);
 		case "pvpBattleSetting":
 			if (!KeyOk(q, "KEY_SALT_PLACEHOLDER" + id + Get(q, "ClearDungeon")))
 				return "Key_Error";
