@@ -59,8 +59,7 @@ public class BattleTests
 		Assert.Contains("text=\"1000\"", game.Run("show God8/battleCostLabel"));
 		game.Run("click God1 GoGodBattle");
 		Assert.Contains("ment_LackHero active", game.Run("show ment_LackHero"));
-		StatController.instance.SetPrefs("LevelRareHero2", 1);
-		game.Restart("Village");
+		game.Save(("LevelRareHero2", 1));
 		game.Run("click NavigationManager GodBattlePopOpen");
 		game.Run("click God7 GoGodBattle");
 		Assert.Contains("ment_LackGold active", game.Run("show ment_LackGold"));
@@ -106,8 +105,7 @@ public class BattleTests
 		foreach (var god in new[] { "God1", "God10" })
 		{
 			if (god == "God10") StatController.instance.SetPrefs("LevelRareHero30", 0);
-			StatController.instance.SetPrefs("LevelRareHero1", 1);
-			game.Restart("Village");
+			game.Save(("LevelRareHero1", 1));
 			game.Run("click NavigationManager GodBattlePopOpen");
 			rubies = CoinManager.Instance.Rubys;
 			stones = CoinManager.Instance.Stones;

@@ -12,9 +12,7 @@ public class DungeonTests
 	{
 		using var game = new GameRun();
 		game.Run("wait 1");
-		StatController.instance.SetPrefs("ClearDungeonStage", 50);
-		StatController.instance.SetPrefs("AdmobFullBannerView", 5);
-		game.Restart("Village");
+		game.Save(("ClearDungeonStage", 50), ("AdmobFullBannerView", 5));
 		game.Run("wait 1");
 		game.Run("click NavigationManager DungeonPopOpen");
 		Assert.Contains("spriteName=\"slime6\"", game.Run("show Dungeon51/slimeSprite"));
@@ -51,9 +49,7 @@ public class DungeonTests
 	{
 		using var game = new GameRun();
 		game.Run("wait 1");
-		StatController.instance.SetPrefs("LevelRareHero2", 1);
-		StatController.instance.SetPrefs("LevelRareHero5", 1);
-		game.Restart("Village");
+		game.Save(("LevelRareHero2", 1), ("LevelRareHero5", 1));
 		game.Run("wait 1");
 		game.Run("click NavigationManager DungeonPopOpen");
 		game.Run("click Dungeon1 GoDungeon");
