@@ -151,6 +151,11 @@ public class AllianceManager : MonoBehaviour {
 			Debug.Log("exception"+ex.Message);
 		}
 
+		unityPlayer.Dispose();
+		currentActivity.Dispose();
+		pm.Dispose();
+		if(launchIntent != null)
+			launchIntent.Dispose();
 
 		if(launchIntent == null)
 			return false;
@@ -166,7 +171,7 @@ public class AllianceManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 
-		if (www.isDone)
+		if (www.isDone && www.error == null)
 		{
 			CPIList list = JsonFx.Json.JsonReader.Deserialize<CPIList>(www.text);
 
@@ -240,7 +245,7 @@ public class AllianceManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		
-		if (www.isDone)
+		if (www.isDone && www.error == null)
 		{
 			RewardData reward_data = JsonFx.Json.JsonReader.Deserialize<RewardData>(www.text);
 			if( reward_data.Result == 1 || reward_data.Result == 2) // 보상 받은 경우.

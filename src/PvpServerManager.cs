@@ -141,7 +141,7 @@ public class PvpServerManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		
-		if(www.text == "UserData_NO"){
+		if(www.text == "UserData_NO" || www.error != null){
 		}else{
 			if(www.text == "Key_Error"){
 			}else{
@@ -155,11 +155,14 @@ public class PvpServerManager : MonoBehaviour {
 			}
 		}
 		
-		HeroInfoManager.Instance.pvpPlayed = 0;
-		HeroInfoManager.Instance.pvpBattlePoint = 0;
-		HeroInfoManager.Instance.fireCountReduce = 0;
-		HeroInfoManager.Instance.fireCharge = 0;
-		HeroInfoManager.Instance.ticketUsed = 0;
+		// a failed request keeps the counts for the next send
+		if(www.error == null){
+			HeroInfoManager.Instance.pvpPlayed = 0;
+			HeroInfoManager.Instance.pvpBattlePoint = 0;
+			HeroInfoManager.Instance.fireCountReduce = 0;
+			HeroInfoManager.Instance.fireCharge = 0;
+			HeroInfoManager.Instance.ticketUsed = 0;
+		}
 		
 		pvpManagerScript.UiInfoRefresh();
 		pvpManagerScript.PlayBtSelection();
@@ -202,7 +205,7 @@ public class PvpServerManager : MonoBehaviour {
 			if(www.text == "Matching_Fail"){
 				yield break;
 			}
-			if(www.text == "Key_Error"){
+			if(www.text == "Key_Error" || www.error != null){
 				yield break;
 			}else{
 				char delimiterChars = ';';
@@ -272,6 +275,9 @@ public class PvpServerManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		
+		if(www.error != null){
+			yield break;
+		}
 		HeroInfoManager.Instance.pvpRankingPlayer = int.Parse(www.text);
 		pvpManagerScript.myRankingLabel.text = GetCommaText(HeroInfoManager.Instance.pvpRankingPlayer);
 	}
@@ -284,6 +290,9 @@ public class PvpServerManager : MonoBehaviour {
 		WWW www = new WWW(url);
 		yield return www;
 		
+		if(www.error != null){
+			yield break;
+		}
 		HeroInfoManager.Instance.pvpRankingOpp = int.Parse(www.text);
 	}
 	

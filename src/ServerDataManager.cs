@@ -20,6 +20,7 @@ public class ServerDataManager : MonoBehaviour
 
 	NavigationManager navigationManagerScript;
 	HeroManager heroManagerScript;
+	bool backUpFailed;
 	
 	// MD5 생성기
 	public static string getMD5(string value)
@@ -51,6 +52,11 @@ public class ServerDataManager : MonoBehaviour
 		UM_NotificationController.OnPushIdLoadResult += OnPushIdLoaded;
 		UM_NotificationController.Instance.RetrieveDevicePushId();
 		Invoke("DeviceChangeCheck", 5f);
+	}
+
+	void OnDestroy()
+	{
+		UM_NotificationController.OnPushIdLoadResult -= OnPushIdLoaded;
 	}
 
 	void OnPushIdLoaded(UM_PushRegistrationResult res)
@@ -366,6 +372,7 @@ public class ServerDataManager : MonoBehaviour
 		GetAnroidID();
 
 		navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_wait");
+		backUpFailed = false;
 
 		// 백업시작
 		StartCoroutine(DataBackUp_PlayerData());
@@ -418,7 +425,10 @@ public class ServerDataManager : MonoBehaviour
 		
 		yield return www;
 		
-		// 성공여부
+		// 성공여부 (먼저 실패한 항목이 있으면 그 메시지를 남긴다)
+		if(backUpFailed)
+			yield break;
+		backUpFailed = www.text != "insert_OK" && www.text != "update_OK";
 		if(www.text == "insert_OK")
 			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_insertok");
 		else if(www.text == "update_OK")
@@ -578,7 +588,10 @@ public class ServerDataManager : MonoBehaviour
 		
 		Debug.Log(www.text);
 		
-		// 성공여부
+		// 성공여부 (먼저 실패한 항목이 있으면 그 메시지를 남긴다)
+		if(backUpFailed)
+			yield break;
+		backUpFailed = www.text != "insert_OK" && www.text != "update_OK";
 		if(www.text == "insert_OK")
 			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_insertok");
 		else if(www.text == "update_OK")
@@ -643,7 +656,10 @@ public class ServerDataManager : MonoBehaviour
 		
 		yield return www;
 		
-		// 성공여부
+		// 성공여부 (먼저 실패한 항목이 있으면 그 메시지를 남긴다)
+		if(backUpFailed)
+			yield break;
+		backUpFailed = www.text != "insert_OK" && www.text != "update_OK";
 		if(www.text == "insert_OK")
 			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_insertok");
 		else if(www.text == "update_OK")
@@ -665,10 +681,10 @@ public class ServerDataManager : MonoBehaviour
 	public void DataRestoreCheckPop()
 	{
 		GetAnroidID();
+		navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_wait");
 		// 복원 체크
 		DataRestore_UserCall();
 		
-		navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_wait");
 		navigationManagerScript.SuccessSavePopOpen();
 	}
 	
@@ -683,7 +699,7 @@ public class ServerDataManager : MonoBehaviour
 		}
 		else
 		{
-			nickNameGuideLabel.text = I2.Loc.ScriptLocalization.Get ("coupon_checkinternet");
+			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("coupon_checkinternet");
 		}
 	}
 
@@ -756,6 +772,8 @@ public class ServerDataManager : MonoBehaviour
 			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_restore_nodata");
 		else if(www.text =="Key Error")
 			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_nokey");
+		else if(www.error != null)
+			navigationManagerScript.resultPopUpMessage.text = I2.Loc.ScriptLocalization.Get ("server_result_fail");
 		else
 		{
 			// 문자열 쪼개기

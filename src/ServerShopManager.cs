@@ -100,6 +100,7 @@ public class ServerShopManager : MonoBehaviour
 			WWW wWW = new WWW(url);
 			yield return wWW;
 			this.ResetItemData();
+			wWW.Dispose();
 		}
 	}
 
@@ -116,7 +117,7 @@ public class ServerShopManager : MonoBehaviour
 		{
 			if (couponData.Length != 0)
 			{
-				string url = string.Format("http://game-server.example/heroevo_dailycoupon.php?Type={0}&ID={1}&CouponNum={2}&Key={3}", new object[] { Uri.EscapeUriString("coupon_daily"), Uri.EscapeUriString((string)this.ID), Uri.EscapeUriString(couponData), ServerShopManager.getMD5(string.Concat("KEY_SALT_PLACEHOLDER", (string)this.ID, "dailycoupon")) });
+				string url = string.Format("http://game-server.example/heroevo_dailycoupon.php?Type={0}&ID={1}&CouponNum={2}&Key={3}", new object[] { Uri.EscapeUriString("coupon_daily"), Uri.EscapeUriString((string)this.ID), Uri.EscapeDataString(couponData), ServerShopManager.getMD5(string.Concat("KEY_SALT_PLACEHOLDER", (string)this.ID, "dailycoupon")) });
 				WWW wWW = new WWW(url);
 				yield return wWW;
 				if (wWW.text == "NoCoupon")
@@ -131,6 +132,10 @@ public class ServerShopManager : MonoBehaviour
 				{
 					this.messageLabel.text = ScriptLocalization.Get("server_result_nokey");
 				}
+				else if (wWW.error != null || wWW.text.Length == 0)
+				{
+					this.messageLabel.text = ScriptLocalization.Get("coupon_checkinternet");
+				}
 				else
 				{
 					this.messageLabel.text = ScriptLocalization.Get("DailyCoupon_reward");
@@ -139,6 +144,7 @@ public class ServerShopManager : MonoBehaviour
 					CoinManager.Instance.AddRubys((ObscuredInt)int.Parse(strArrays[0]));
 					CoinManager.Instance.AddStones((ObscuredInt)int.Parse(strArrays[1]));
 				}
+				wWW.Dispose();
 			}
 			else
 			{

@@ -26,6 +26,24 @@ public class PvpTests
 		Assert.Contains("rankingPop active", game.Run("show rankingPop"));
 	}
 
+	[Fact]
+	public void AFailedPlayDataRequestKeepsTheCountsForTheNextSend()
+	{
+		using var game = new GameRun("Intro", true);
+		EnterPvp(game, "Solo");
+		HeroInfoManager.Instance.ticketUsed = 1;
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		GameObject.Find("PvpServerManager").GetComponent<PvpServerManager>().StartCoroutine("PvpPlayDataControl");
+		game.Run("wait 0.1");
+		Assert.Empty(Engine.Errors);
+		Assert.Equal(1, HeroInfoManager.Instance.ticketUsed);
+		Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		GameObject.Find("PvpServerManager").GetComponent<PvpServerManager>().PvpDataCheck();
+		game.Run("wait 0.1");
+		Assert.Contains("text=\"4\"", game.Run("show ticketLabel"));
+	}
+
 	/// <summary>Two players: the second plays against the team the first uploaded, and the dragon wins it.</summary>
 	static GameRun BattleAgainstAnotherPlayer(string otherPrefs)
 	{

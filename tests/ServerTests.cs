@@ -220,6 +220,45 @@ public class ServerTests
 	}
 
 	[Fact]
+	public void WithoutTheServerTheCouponAsksToCheckTheNetworkAndPaysNothing()
+	{
+		using var game = new GameRun();
+		game.Run("wait 1");
+		string rubies = game.Run("pref SavedRuby");
+		game.Run("type couponNumInput DAY1");
+		game.Run("click ServerShopManager CouponInputAction");
+		Assert.Equal("coupon_checkinternet", Label(game, "messageLabel"));
+		Assert.Equal(rubies, game.Run("pref SavedRuby"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ABackupPartThatFailsKeepsItsMessageWhenAnotherSucceedsLater()
+	{
+		using var game = Village();
+		FirstBackup(game, "gil");
+		var data = GameObject.Find("ServerDataManager").GetComponent<ServerDataManager>();
+		string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+		Environment.SetEnvironmentVariable("GAME_SERVER", null);
+		data.StartCoroutine("DataBackUp_PlayerData");
+		Environment.SetEnvironmentVariable("GAME_SERVER", server);
+		data.StartCoroutine("DataBackUp_GameData");
+		game.Run("wait 0.1");
+		Assert.Equal("server_result_fail", Label(game, "resultPopUpMessage"));
+	}
+
+	[Fact]
+	public void ARestoreWithoutTheServerSaysItFailed()
+	{
+		using var game = new GameRun();
+		game.Run("wait 1");
+		game.Run("click ServerDataManager DataRestoreButtonClick");
+		game.Run("click ServerDataManager DataRestoreCheckPop");
+		game.Run("wait 0.1");
+		Assert.Equal("server_result_fail", Label(game, "resultPopUpMessage"));
+	}
+
+	[Fact]
 	public void J25_TheServerTestShowsThePlayerAndLogsTheSavedAnswer()
 	{
 		using var game = new GameRun("ServerTest", true, ("PLAYER_ID", "tester"));
