@@ -200,9 +200,8 @@ public class BattleStageManager : MonoBehaviour {
 	
 	public string GetCommaText(int number)
     {
-        // "#,###" puts commas between thousands, so 1234567 becomes 1,234,567. Zero gives an empty
-        // string.
-        return string.Format("{0:#,###}", number);
+        // "#,##0" puts commas between thousands, so 1234567 becomes 1,234,567. Zero gives "0".
+        return string.Format("{0:#,##0}", number);
     }
 	
 	

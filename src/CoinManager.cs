@@ -112,7 +112,7 @@ public class CoinManager : MonoBehaviour
 		Stones += amount;
 		StatController.instance.SetPrefs (STONES, Stones);
 
-		RubysUpdated(Stones);
+		StonesUpdated(Stones);
 	}
 	
 	public void RemoveStones(ObscuredInt amount)
@@ -120,7 +120,7 @@ public class CoinManager : MonoBehaviour
 		Stones -= amount;
 		StatController.instance.SetPrefs (STONES, Stones);
 
-		RubysUpdated(Stones);
+		StonesUpdated(Stones);
 	}
 
 	public void ActivationAction()

@@ -41,8 +41,8 @@ public class DefenseStageManager : MonoBehaviour {
     }
     public string GetCommaText(int number)
     {
-        // "#,###" groups thousands, so 1234567 gives "1,234,567"; a value of 0 yields empty text.
-        return string.Format("{0:#,###}", number);
+        // "#,##0" groups thousands, so 1234567 gives "1,234,567"; a value of 0 gives "0".
+        return string.Format("{0:#,##0}", number);
     }
 
     public void GoVillage() {        

@@ -176,7 +176,7 @@ public class DungeonStageManager : MonoBehaviour
     }
     public string GetCommaText(int number)
     {
-        return string.Format("{0:#,###}", number);
+        return string.Format("{0:#,##0}", number);
     }
     public void OpenExitPopUp()
     {

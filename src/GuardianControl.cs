@@ -26,7 +26,7 @@ public class GuardianControl : MonoBehaviour
 	private void OnDisable()
 	{
 		base.CancelInvoke();
-		base.StopCoroutine(this.AttackCondition());
+		base.StopAllCoroutines();
 	}
 
 	private void OnEnable()

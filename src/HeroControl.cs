@@ -58,7 +58,8 @@ public class HeroControl : MonoBehaviour {
 		StartCoroutine("HeroMoveRepeat",startCoolTime);
 	}
 
-	public IEnumerator HeroMoveRepeat(){
+	public IEnumerator HeroMoveRepeat(float startCoolTime){
+		yield return new WaitForSeconds(startCoolTime);
 		float repeatNum = Random.Range(6.0f,13.0f);
 		HeroMoving();
 
@@ -86,8 +87,7 @@ public class HeroControl : MonoBehaviour {
 		if(firstJump== false && HeroInfoManager.Instance.moveCheck != "off"){
 			firstJump = true;
 
-			jposX = Random.Range(-1.0f,1.0f);
-			jposY = Random.Range(-1.0f,1.0f);
+			JumpDirection();
 			this.gameObject.transform.DOLocalJump(new Vector3(jposX,jposY,0),0.2f,1,0.1f).SetEase(Ease.InOutCubic).SetRelative();
 		}
 		else if(HeroInfoManager.Instance.moveCheck != "off"){
@@ -119,6 +119,7 @@ public class HeroControl : MonoBehaviour {
 		sameHeroAmount = HeroInfoManager.Instance.heroesAmount[heroIdNum - 1];
 		
 		multiTouchCheck++;
+		CancelInvoke ("TouchNumReduce");
 		InvokeRepeating ("TouchNumReduce", 0.5f, 0.9f);
 		dist = Camera.main.WorldToScreenPoint(transform.position); 
 		posX = Input.mousePosition.x - dist.x;

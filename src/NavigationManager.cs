@@ -474,7 +474,7 @@ public class NavigationManager : MonoBehaviour
     // ! '1,000단위 comma' 처리하는 함수
     public string GetCommaText(int number)
     {
-        return string.Format("{0:#,###}", number);
+        return string.Format("{0:#,##0}", number);
     }
 
     public void GoPvp()

@@ -40,8 +40,8 @@ public class RareHeroControl : MonoBehaviour {
         StartCoroutine("HeroMoveRepeat",repeatNum);
     }
 
-	public IEnumerator HeroMoveRepeat(){
-		
+	public IEnumerator HeroMoveRepeat(float startCoolTime){
+		yield return new WaitForSeconds(startCoolTime);
 		float repeatNum = Random.Range(6f,13f);
 		
 		HeroMoving();

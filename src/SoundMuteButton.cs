@@ -24,7 +24,7 @@ public class SoundMuteButton : MonoBehaviour {
 
 	void ButtonCondition ()
 	{
-		var toggleCheck = StatController.instance.GetPrefsInt ("SoundToggle");
+		var toggleCheck = SoundManager.Instance.IsMuted() ? 0 : 1;
 
 		if(toggleCheck == 1)
 		{

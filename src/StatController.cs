@@ -12,6 +12,7 @@ public class StatController : MonoBehaviour {
 		}
 		else if (instance != this) {
 			Destroy (gameObject);
+			return;
 		}
 		DontDestroyOnLoad (gameObject);
 
@@ -67,7 +68,7 @@ public class StatController : MonoBehaviour {
 
 
 		// Sound
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("MutePreference",1);
+		PlayerPrefs.SetInt ("MutePreference",0);
 
 		// Ads S-- (광고 보상)
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("AdsAvailables",1);
@@ -160,9 +161,9 @@ public class StatController : MonoBehaviour {
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("CollectItem2", 0);
 
 		// 재화 관련		
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("SavedGold", 888888888); 
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("SavedRuby", 888888888); 
-		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("SavedStone", 888888888);   // Stone -> LuckyStone 개념
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("SavedGold", 0); 
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("SavedRuby", 0); 
+		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("SavedStone", 80);   // Stone -> LuckyStone 개념
 
 		// 업적 - 진화 Num, 소환 Num, 던전입장 Num, 던전클리어 Num, 보스처치 Num, 가디언소환 Num
 		CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt ("evolutionNowAchiv", 0);

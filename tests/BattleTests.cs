@@ -27,7 +27,7 @@ public class BattleTests
 	[Fact]
 	public void J17_AGodBattleFromTheListIsWonAndPaid()
 	{
-		using var game = Village(("LevelRareHero30", 1));
+		using var game = Village(("LevelRareHero30", 1), ("SavedGold", 10000));
 		Assert.Contains("text=\"10000\"", game.Run("show God1/battleCostLabel"));
 		Assert.Contains("text=\"1\"", game.Run("show God1/godLevelNumLabel"));
 		int gold = CoinManager.Instance.Coins, stones = CoinManager.Instance.Stones;
@@ -70,7 +70,8 @@ public class BattleTests
 	[Fact]
 	public void TheGodsStatsFollowItsLevelAndItsShotsTakeItsAttackFromAHero()
 	{
-		using var game = Village(("godMonsterLevel3", 12), ("LevelRareHero30", 1));
+		using var game = Village(("godMonsterLevel3", 12), ("LevelRareHero30", 1), ("SavedGold", 10000));
+		UnityEngine.Random.InitState(1);
 		game.Run("click God3 GoGodBattle");
 		game.Run("wait 0.1");
 		var god = God();
@@ -90,7 +91,7 @@ public class BattleTests
 	public void TheRewardIsChosenByTheClearTheLevelAndTheResult()
 	{
 		// First clear at level 30: the level stays, the god is cleared, stones and 100 rubies.
-		using var game = Village(("godMonsterLevel1", 30), ("LevelRareHero30", 50));
+		using var game = Village(("godMonsterLevel1", 30), ("LevelRareHero30", 50), ("SavedGold", 41000));
 		int rubies = CoinManager.Instance.Rubys, stones = CoinManager.Instance.Stones;
 		game.Run("click God1 GoGodBattle");
 		game.Run("wait 0.1");
@@ -126,7 +127,7 @@ public class BattleTests
 	[Fact]
 	public void SpeedUpSpendsAChargeWithNoneLeftTheAdRefillsThemAndTheExitPopupLeaves()
 	{
-		using var game = Village(("LevelRareHero1", 1), ("speedUpNowNumSaved", 0));
+		using var game = Village(("LevelRareHero1", 1), ("speedUpNowNumSaved", 0), ("SavedGold", 10000));
 		game.Run("click God1 GoGodBattle");
 		game.Run("wait 0.1");
 		game.Run("click BattleStageManager SpeedUpStart");

@@ -19,7 +19,7 @@ public class DefenseTests
 	public void J18_TheHeroStrikesEnemiesFromBothSidesThenGoesBackToTheVillage()
 	{
 		using var game = new GameRun("Defense");
-		Assert.Contains("text=\"888,888,888\"", game.Run("show goldLabel"));
+		Assert.Contains("text=\"0\"", game.Run("show goldLabel"));
 		game.Run("wait 0.6");
 		Assert.Equal("1", game.Run("count EnemyLeft"));
 		Assert.Equal("0", game.Run("count EnemyRight"));

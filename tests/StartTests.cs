@@ -11,7 +11,8 @@ public class StartTests
 		game.Run("wait 1.5");
 		Assert.StartsWith("Village:", game.Run("scene"));
 		Assert.Equal("2", game.Run("count hero1"));
-		Assert.Contains("text=\"888,888,888\"", game.Run("show goldLabel"));
+		Assert.Contains("text=\"0\"", game.Run("show goldLabel"));
+		Assert.Equal(("0", "80"), (game.Run("pref SavedRuby"), game.Run("pref SavedStone")));
 		Assert.Contains("clip=mainTheme", game.Run("show SoundManager"));
 		Assert.Contains("tutorialObject inactive", game.Run("show tutorialObject"));
 		game.Run("wait 1");
@@ -34,7 +35,7 @@ public class StartTests
 		game.Restart();
 		Assert.Equal("1", game.Run("pref PackageOpenCount"));
 		Assert.Equal(heroes, game.Run("pref LevelHero1"));
-		Assert.Equal("3", game.Run("pref GameStart"));
+		Assert.Equal("2", game.Run("pref GameStart"));
 	}
 
 	[Fact]

@@ -85,6 +85,23 @@ public class VillageDefenseTests
 	}
 
 	[Fact]
+	public void TheClearsStonesGoToTheStoneListenersAndItsRubiesToTheRubyOnes()
+	{
+		using var game = Village(("SavedRuby", 100));
+		var told = new System.Collections.Generic.List<string>();
+		System.Action<CodeStage.AntiCheat.ObscuredTypes.ObscuredInt> rubies = n => told.Add("ruby " + n), stones = n => told.Add("stone " + n);
+		CoinManager.RubysUpdated += rubies;
+		CoinManager.StonesUpdated += stones;
+		game.Run("click NavigationManager DefensePopOpen");
+		game.Run("click Boss1 RequestBossCallByRuby");
+		game.Run("click Boss1Mob(Clone) BossDamage 99999");
+		game.Run("wait 1");
+		CoinManager.RubysUpdated -= rubies;
+		CoinManager.StonesUpdated -= stones;
+		Assert.Equal(new[] { "ruby 95", "ruby 115", "stone 81" }, told);
+	}
+
+	[Fact]
 	public void TheCountdownSendsABossThatLeavesWithoutRewardAtTheFarSide()
 	{
 		using var game = Village(("bossCallTimeNow", 597), ("SavedRuby", 100));

@@ -58,6 +58,17 @@ public class VillageItemTests
 	}
 
 	[Fact]
+	public void HeroesWaitTheirRandomStartDelayBeforeTheFirstJump()
+	{
+		using var game = new GameRun("Village");
+		game.Run("wait 0.05");
+		var places = Places("hero1");
+		game.Run("wait 1.9");
+		Assert.Equal(2, places.Length);
+		Assert.Equal(places, Places("hero1"));
+	}
+
+	[Fact]
 	public void TwoQuickTapsEvolveAHeroTypeAndShowTheNewHero()
 	{
 		using var game = Village();
@@ -109,6 +120,7 @@ public class VillageItemTests
 	public void BuyingAnItemRaisesItsLevelRowAndHeroCap()
 	{
 		using var game = Village();
+		Save(game, ("SavedGold", 1000));
 		game.Run("click NavigationManager ItemsPopOpen");
 		Assert.Contains("\"10\"", game.Run("show Item_amount/nowNumLabel"));
 		Assert.Contains("\"100\"", game.Run("show Item_amount/upgradeCostLabel"));
@@ -116,7 +128,7 @@ public class VillageItemTests
 		Assert.Equal("2", game.Run("pref item_amount"));
 		Assert.Contains("\"12\"", game.Run("show Item_amount/nowNumLabel"));
 		Assert.Contains("\"140\"", game.Run("show Item_amount/upgradeCostLabel"));
-		Assert.Contains("\"888,888,788\"", game.Run("show goldLabel"));
+		Assert.Contains("\"900\"", game.Run("show goldLabel"));
 		Assert.Contains("\"12\"", game.Run("show heroAmountMaxNum"));
 	}
 
@@ -153,7 +165,7 @@ public class VillageItemTests
 	public void AutoItemsSpawnEvolveAndLeaveARubyRewardOnceBought()
 	{
 		using var game = Village();
-		Save(game, ("item_autospawn", 10), ("item_autoevolution", 10), ("item_autoruby", 10), ("currentTime_autoruby", 296));
+		Save(game, ("item_autospawn", 10), ("item_autoevolution", 10), ("item_autoruby", 10), ("currentTime_autoruby", 296), ("SavedRuby", 1000));
 		game.Run("click NavigationManager ItemsPopOpen");
 		foreach (var item in new[] { "autospawn", "autoevolution", "autoruby" }) game.Run("click Item_" + item + " PurchseItem");
 		game.Run("click NavigationManager ItemsPopClose");
@@ -183,6 +195,7 @@ public class VillageItemTests
 	public void TheMoveItemStopsHeroesAndKeepsDraggedPlacesWhenTheVillageIsBuiltAgain()
 	{
 		using var game = Village();
+		Save(game, ("SavedRuby", 300));
 		game.Run("click NavigationManager ItemsPopOpen");
 		game.Run("click Item_move PurchaseMoveControl");
 		Assert.Equal("1", game.Run("pref moveItemActivate"));

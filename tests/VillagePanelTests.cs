@@ -28,12 +28,12 @@ public class VillagePanelTests
 	[Fact]
 	public void BuyingTheWeaponTakesGoldAndRaisesHeroAttack()
 	{
-		using var run = Village();
+		using var run = Village(("SavedGold", 1000));
 		Nav("PowerUpPopOpen");
 		Run("click PowerUp_weapon PurchseItem");
 		Run("click PowerUp_weapon PurchseItem");
 		Assert.Equal("2", Pref("powerup_weapon"));
-		Assert.Equal("888888688", Pref("SavedGold"));
+		Assert.Equal("800", Pref("SavedGold"));
 		Has("PowerUp_weapon/nowNumLabel", "\"10\"");
 		Has("PowerUp_weapon/upgradeCostLabel", "\"140\"");
 		Nav("LevelupPopOpen");
@@ -44,12 +44,12 @@ public class VillagePanelTests
 	[Fact]
 	public void RubyCostIsLinearMaximumHidesTheButtonNoMoneyNoBuy()
 	{
-		using var run = Village(("powerup_gold", 3), ("powerup_armor", 3), ("powerup_boot", 15));
+		using var run = Village(("powerup_gold", 3), ("powerup_armor", 3), ("powerup_boot", 15), ("SavedRuby", 1000));
 		Nav("PowerUpPopOpen");
 		Has("PowerUp_gold/upgradeCostLabel", "\"140\"");
 		Has("PowerUp_armor/upgradeCostLabel", "\"220\"");
 		Run("click PowerUp_gold PurchseItem");
-		Assert.Equal("888888748", Pref("SavedRuby"));
+		Assert.Equal("860", Pref("SavedRuby"));
 		Assert.Equal(40, HeroInfoManager.Instance.powerUpNowNum_Gold);
 		Assert.True(On("PowerUp_boot/maxLevelInfo"));
 		Assert.False(On("PowerUp_boot/purchaseBtObject"));
@@ -63,12 +63,12 @@ public class VillagePanelTests
 	[Fact]
 	public void LevelUpTakesTheGoldPriceAndUnownedHeroesShowBlank()
 	{
-		using var run = Village();
+		using var run = Village(("SavedGold", 1000));
 		Nav("LevelupPopOpen");
 		Has("LevelUp1/pointForPurchaseLabel", "\"50\"");
 		Run("click LevelUp1 LevelUpAction");
 		Assert.Equal("2", Pref("UpgradeLevelHero1"));
-		Assert.Equal("888888838", Pref("SavedGold"));
+		Assert.Equal("950", Pref("SavedGold"));
 		Has("LevelUp1/pointForPurchaseLabel", "\"54\"");
 		Has("LevelUp2/heroSprite", "\"hero_blank\"");
 		Assert.False(On("LevelUp2/btLevelUp"));
@@ -78,16 +78,17 @@ public class VillagePanelTests
 	[Fact]
 	public void FromLevel150RubiesByIdBandAt200NoButton()
 	{
-		using var run = Village(("ClearHeroLevel", 12), ("UpgradeLevelHero1", 200), ("UpgradeLevelHero11", 150), ("UpgradeLevelHero12", 149));
+		using var run = Village(("ClearHeroLevel", 12), ("UpgradeLevelHero1", 200), ("UpgradeLevelHero11", 150), ("UpgradeLevelHero12", 149),
+			("SavedRuby", 1000), ("SavedGold", 1000000));
 		Nav("LevelupPopOpen");
 		Assert.False(On("LevelUp1/btLevelUp"));
 		Has("LevelUp11/pointSprite", "\"icon_small_ruby\"");
 		Run("click LevelUp11 LevelUpAction");
 		Assert.Equal("151", Pref("UpgradeLevelHero11"));
-		Assert.Equal("888888871", Pref("SavedRuby"));
+		Assert.Equal("983", Pref("SavedRuby"));
 		Run("click LevelUp12 LevelUpAction");
 		Assert.Equal("150", Pref("UpgradeLevelHero12"));
-		Assert.Equal(888888888 - (580 + 148 * 23 * 149), (int)CoinManager.Instance.Coins);
+		Assert.Equal(1000000 - (580 + 148 * 23 * 149), (int)CoinManager.Instance.Coins);
 		Has("LevelUp12/pointForPurchaseLabel", "\"17\"");
 	}
 
@@ -136,14 +137,14 @@ public class VillagePanelTests
 	[Fact]
 	public void GuardianCallTakes200RubiesRaisesOneAndShowsItBig()
 	{
-		using var run = Village();
+		using var run = Village(("SavedRuby", 1000));
 		Nav("GuardianPopOpen");
 		Run("click Pop_Guardian PurchaseCheckPopupOpen");
 		Assert.True(On("messageGuardian"));
 		Run("click Pop_Guardian ClickCallButton");
 		Assert.False(On("messageGuardian"));
 		int n = Enumerable.Range(1, 5).Single(i => Pref("guardian_" + i) == "1");
-		Assert.Equal("888888688", Pref("SavedRuby"));
+		Assert.Equal("800", Pref("SavedRuby"));
 		Assert.Equal("1", Run("count CallBgEffect"));
 		Has("detailGuardianName", "guardianName" + n);
 		Run("wait 0.8");
@@ -161,7 +162,7 @@ public class VillagePanelTests
 	[Fact]
 	public void OnlyGuardiansBelowMaxRiseNoneWithoutRubiesOrRoom()
 	{
-		using var run = Village(("guardian_1", 10), ("guardian_2", 10), ("guardian_3", 9), ("guardian_4", 10), ("guardian_5", 10));
+		using var run = Village(("guardian_1", 10), ("guardian_2", 10), ("guardian_3", 9), ("guardian_4", 10), ("guardian_5", 10), ("SavedRuby", 1000));
 		Nav("GuardianPopOpen");
 		Run("click Pop_Guardian ClickCallButton");
 		Assert.Equal("10", Pref("guardian_3"));
@@ -169,7 +170,7 @@ public class VillagePanelTests
 		Run("click Pop_Guardian PurchaseCheckPopupOpen");
 		Assert.False(On("messageGuardian"));
 		Run("click Pop_Guardian ClickCallButton");
-		Assert.Equal("888888688", Pref("SavedRuby"));
+		Assert.Equal("800", Pref("SavedRuby"));
 		StatController.instance.SetPrefs("guardian_1", 1);
 		GameObject.Find("GuardianManager").GetComponent<GuardianManager>().RefreshGuardianData();
 		StatController.instance.SetPrefs("SavedRuby", 199);
@@ -189,7 +190,7 @@ public class VillagePanelTests
 		Assert.True(On("Mission_bossKill/bt_rewardOn"));
 		Assert.False(On("Mission_bossKill/bt_rewardOff"));
 		Run("click Mission_bossKill GetAchiveReward");
-		Assert.Equal("888888908", Pref("SavedRuby"));
+		Assert.Equal("20", Pref("SavedRuby"));
 		Assert.Equal("51", Pref("bossKillMaxAchiv"));
 		Has("Mission_bossKill/missionCounter", "\"1 / 51\"");
 		Assert.False(On("Mission_bossKill/bt_rewardOn"));
@@ -287,8 +288,6 @@ public class VillagePanelTests
 		Nav("SettingPopOpen");
 		Assert.True(On("popUpSetting"));
 		var source = GameObject.Find("SoundManager").GetComponent<AudioSource>();
-		Run("tap SoundMuteButton");
-		Assert.Equal("0", Pref("MutePreference"));
 		Has("soundMuteLabel", "\"ON\"");
 		Assert.False(source.mute);
 		Run("tap SoundMuteButton");
@@ -297,9 +296,24 @@ public class VillagePanelTests
 		Has("soundMuteLabel", "\"OFF\"");
 		Has("soundMuteButtion", "\"bt_gray_small2\"");
 		Assert.True(source.mute);
+		Run("tap SoundMuteButton");
+		Assert.Equal("0", Pref("MutePreference"));
+		Has("soundMuteLabel", "\"ON\"");
+		Assert.False(source.mute);
 		Nav("TutorialPlaySetting");
 		Assert.False(On("popUpSetting"));
 		Assert.True(On("tutorialObject"));
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheSoundButtonShowsTheMuteStateTheSoundManagerKeeps()
+	{
+		using var run = Village(("MutePreference", 1));
+		Nav("SettingPopOpen");
+		Assert.True(GameObject.Find("SoundManager").GetComponent<AudioSource>().mute);
+		Has("soundMuteLabel", "\"OFF\"");
+		Run("tap SoundMuteButton");
+		Has("soundMuteLabel", "\"ON\"");
 	}
 }
