@@ -24,7 +24,7 @@ public class SoundMuteButton : MonoBehaviour {
 
 	void ButtonCondition ()
 	{
-		var toggleCheck = SoundManager.Instance.IsMuted() ? 0 : 1;
+		var toggleCheck = StatController.instance.GetPrefsInt ("SoundToggle");
 
 		if(toggleCheck == 1)
 		{

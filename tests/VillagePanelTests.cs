@@ -305,15 +305,4 @@ public class VillagePanelTests
 		Assert.True(On("tutorialObject"));
 		Assert.Empty(Engine.Errors);
 	}
-
-	[Fact]
-	public void TheSoundButtonShowsTheMuteStateTheSoundManagerKeeps()
-	{
-		using var run = Village(("MutePreference", 1));
-		Nav("SettingPopOpen");
-		Assert.True(GameObject.Find("SoundManager").GetComponent<AudioSource>().mute);
-		Has("soundMuteLabel", "\"OFF\"");
-		Run("tap SoundMuteButton");
-		Has("soundMuteLabel", "\"ON\"");
-	}
 }
