@@ -92,7 +92,7 @@ public class GodManager : MonoBehaviour
             float reduceSlider = (float)monsterNowEnergy / (float)monsterMaxEnergy;
             godEnergySlider.value = reduceSlider;
         }
-        else
+        if (monsterNowEnergy <= 0)
         {
             battleStageManagerScript.battleCondition = "stop";
             godEnergySet.SetActive(false);

@@ -128,13 +128,13 @@ public class PVPHeroControlOppenent : MonoBehaviour {
 		}
 	}
 	void OppReduceEnergy(int attackNum){
-		// The hit that takes energy to zero or below only updates the bar. The hero is removed on
-		// the next hit. Example: 8000 energy and a 9000 hit give -1000 and a bar of -0.125.
+		// The hit that takes energy to zero or below updates the bar and removes the hero at once.
 		if (oppNowEnergy > 0) {
 			oppNowEnergy -= attackNum;
 			float sliderNum = (float)oppNowEnergy / (float)oppMaxEnergy;
 			oppEnergybar.Value = sliderNum;
-		} else if (oppNowEnergy <= 0) {
+		}
+		if (oppNowEnergy <= 0) {
 			DestroyOppenent();
 		}
 	}

@@ -128,13 +128,13 @@ public class PVPHeroControlUser : MonoBehaviour {
 		}
 	}
 	void HeroReduceEnergy(int attackNum){
-		// The hit that takes energy to zero or below only updates the bar. The hero is removed on
-		// the next hit. Example: 6000 energy and a 7500 hit give -1500 and a bar of -0.25.
+		// The hit that takes energy to zero or below updates the bar and removes the hero at once.
 		if (heroNowEnergy > 0) {
 			heroNowEnergy -= attackNum;
 			float sliderNum = (float)heroNowEnergy / (float)heroMaxEnergy;
 			heroEnergybar.Value = sliderNum;
-		} else if (heroNowEnergy <= 0) {
+		}
+		if (heroNowEnergy <= 0) {
 			DestroyHero();
 		}
 	}

@@ -127,7 +127,7 @@ public class RareHeroBattleControl : MonoBehaviour
             float reduceSlider = (float)heroNowEnergy / (float)heroMaxEnergy;
             heroEnergybar.Value = reduceSlider;
         }
-        else if (heroNowEnergy <= 0)
+        if (heroNowEnergy <= 0)
         {
             DestroyHero();
         }

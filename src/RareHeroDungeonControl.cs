@@ -151,7 +151,8 @@ public class RareHeroDungeonControl : MonoBehaviour {
 			heroNowEnergy = heroNowEnergy - dungeonStageManagerScript.monsterAttackPower;
 			float percentNum = (float)heroNowEnergy / (float)heroMaxEnergy;
 			heroEnergybar.Value = percentNum;
-		} else if (heroNowEnergy <= 0) {
+		}
+		if (heroNowEnergy <= 0) {
 			DestroyHero ();
 		}
 	}

@@ -169,7 +169,8 @@ public class SlimeManager : MonoBehaviour {
 				slimeNowEnergy = slimeNowEnergy - damageNum;
 				float nowEnergyPercentValue = (float)slimeNowEnergy / (float)slimeMaxEnergy;
 				slimeEnergySlider.value = nowEnergyPercentValue;
-			} else {
+			}
+			if (slimeNowEnergy <= 0) {
 				// 슬라임 파괴
 				slimeClearCheck = true;
 				dungeonStageManagerScript.dungeonCondition = "stop";

@@ -87,6 +87,19 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheHitThatEmptiesTheLastHerosEnergyLosesTheBattle()
+	{
+		using var game = Village(("LevelRareHero1", 1));
+		game.Run("click God1 GoGodBattle");
+		Until(game, () => Stage().battleCondition == "play", 3);
+		God().godAttackNumFinal = HeroInfoManager.Instance.rareHeroEnergyNum[0];
+		GameObject.FindGameObjectWithTag("rarehero").SendMessage("HeroDamageEffect");
+		game.Run("wait 0.02");
+		Assert.Equal("0", game.Run("count rarehero"));
+		Assert.Equal("lose", Stage().battleResult);
+	}
+
+	[Fact]
 	public void TheRewardIsChosenByTheClearTheLevelAndTheResult()
 	{
 		// First clear at level 30: the level stays, the god is cleared, stones and 100 rubies.

@@ -132,6 +132,18 @@ public class DungeonTests
 	}
 
 	[Fact]
+	public void TheHitThatEmptiesAHerosEnergyRemovesIt()
+	{
+		using var game = new GameRun("Dungeon");
+		game.Run("wait 0.1");
+		var hero = GameObject.FindGameObjectWithTag("hero1");
+		Stage.monsterAttackPower = HeroInfoManager.Instance.heroEnergyNum[0];
+		hero.SendMessage("HeroDamageEffect");
+		game.Run("wait 0.02");
+		Assert.True(hero == null);
+	}
+
+	[Fact]
 	public void SpeedUpSpendsChargesThenOffersTheAdAndTheExitGoesHome()
 	{
 		using var game = new GameRun("Dungeon");
