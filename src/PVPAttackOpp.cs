@@ -31,6 +31,10 @@ public class PvpAttackOpp : MonoBehaviour {
 	void AttackEffectAction(){
 		if (HeroInfoManager.Instance.pvpPlayMode) {
 			ObjectFind ();
+			if (heroObject == null) {
+				DestroyEffect ();
+				return;
+			}
 			float heroPositionX = heroObject.transform.position.x;
 			float heroPositionY = heroObject.transform.position.y;
 			float effectPositionX = gameObject.transform.position.x;

@@ -31,6 +31,10 @@ public class PvpAttackUser : MonoBehaviour {
 	void AttackEffectAction(){
 		if (HeroInfoManager.Instance.pvpPlayMode) {
 			ObjectFind ();
+			if (oppObject == null) {
+				DestroyEffect ();
+				return;
+			}
 			float heroPositionX = oppObject.transform.position.x;
 			float heroPositionY = oppObject.transform.position.y;
 			float effectPositionX = gameObject.transform.position.x;

@@ -80,6 +80,30 @@ public class PvpTests
 	}
 
 	[Fact]
+	public void TheHitThatEmptiesAHerosEnergyRemovesItAndAShotAtAnEmptySeatIsDropped()
+	{
+		var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+		using (var game = BattleAgainstAnotherPlayer(prefs))
+		{
+			var battle = GameObject.Find("PvpBattleManager").GetComponent<PvpBattleManager>();
+			var shots = new[] { UnityEngine.Object.Instantiate(battle.oppAttackEffect), UnityEngine.Object.Instantiate(battle.userAttackEffect) };
+			shots[0].GetComponent<PvpAttackOpp>().targetSeatNum = 2;
+			shots[1].GetComponent<PvpAttackUser>().targetSeatNum = 2;
+			game.Run("wait 0.02");
+			Assert.Empty(Engine.Errors);
+			Assert.True(shots[0] == null && shots[1] == null);
+			GameObject.FindGameObjectWithTag("opphero1").SendMessage("OppDamageEffect", 8000);
+			game.Run("wait 0.02");
+			Assert.Equal(("0", "win"), (game.Run("count opphero1"), HeroInfoManager.Instance.pvpResultString));
+			game.Run("click PvpBattleManager PvpPlayAction");
+			GameObject.FindGameObjectWithTag("userhero1").SendMessage("HeroDamageEffect", HeroInfoManager.Instance.pvpMyHeroEnergyNum[0]);
+			game.Run("wait 0.02");
+			Assert.Equal(("0", "lose"), (game.Run("count userhero1"), HeroInfoManager.Instance.pvpResultString));
+		}
+		File.Delete(prefs);
+	}
+
+	[Fact]
 	public void FireIsSpentOnlyWhileNotInfiniteAndALostBattleScoresNothing()
 	{
 		var prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
