@@ -45,6 +45,10 @@ public class BossControl : MonoBehaviour
 
     void BossReduceEnergy(int attackNum)
     {
+        if (bossNowEnergy <= 0)
+        {
+            return;
+        }
          bossNowEnergy = bossNowEnergy - attackNum;
          if (bossNowEnergy <= 0)
          {
@@ -123,7 +127,10 @@ public class BossControl : MonoBehaviour
     }
     void EndBossMove()
     {
-        StartCoroutine(FailBossClear());
+        if (bossNowEnergy > 0)
+        {
+            StartCoroutine(FailBossClear());
+        }
     }
     // Update is called once per frame
     void Update()

@@ -106,6 +106,22 @@ public class VillageDefenseTests
 	}
 
 	[Fact]
+	public void ABossStruckDownAsItsWalkEndsTakesNoMoreHitsAndPays()
+	{
+		using var game = Village(("SavedRuby", 5));
+		game.Run("click NavigationManager DefensePopOpen");
+		game.Run("click Boss1 RequestBossCallByRuby");
+		game.Run("wait 23.75");
+		game.Run("click Boss1Mob(Clone) BossDamage 2000");
+		float bar = Bar("Boss1Mob(Clone)");
+		game.Run("click Boss1Mob(Clone) BossDamage 2000");
+		Assert.Equal(bar, Bar("Boss1Mob(Clone)"));
+		game.Run("wait 1");
+		Assert.Equal(("0", "1", "20"), (game.Run("count boss"), game.Run("pref bossKill1"), game.Run("pref SavedRuby")));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void BossRewardsStepUpAtOneFortyAndHundredKillsAndPayGoldBetween()
 	{
 		using var game = Village(("bossClear", 3), ("bossKill2", 39), ("bossReward2", 1), ("SavedRuby", 100), ("SavedGold", 0));
