@@ -150,8 +150,6 @@ public class SlimeManager : MonoBehaviour {
 
 			dungeonStageManagerScript.monsterAttackSpeed = monResultSpeedNum;
 
-			dungeonStageManagerScript.monsterAttackSpeed = (float)CsvLoader.Instance.monData [target] ["MonSpeed"];
-
 			// Slime & Monster 클리어 골드 // 고양이 골드 아이템 착용시, 영약 복용시에 상승 효과를 줌
 			int monDefaultGoldNum = (int)CsvLoader.Instance.monData [target] ["MonReward"];
 			int monPercentGoldNum = HeroInfoManager.Instance.powerUpNowNum_Gold;

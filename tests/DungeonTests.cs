@@ -83,12 +83,12 @@ public class DungeonTests
 		slimes.SlimeReduceEnergy(752000);
 		Assert.Equal(0.9f, slimes.slimeEnergySlider.value, 4);
 
-		// A monster adds two energy a floor before the ring takes its share; the arrow leaves its speed alone.
+		// A monster adds two energy a floor before the ring takes its share; the arrow lengthens its attack interval as a slime's.
 		Stage.floorNum = 641;
 		slimes.SlimeInitializing();
 		Assert.Equal("monster", Stage.stageType);
 		Assert.Equal(62980, Stage.monsterAttackPower);
-		Assert.Equal(1f, Stage.monsterAttackSpeed, 3);
+		Assert.Equal(1.1f, Stage.monsterAttackSpeed, 3);
 		Assert.Equal(171600, Stage.monClearGold);
 		slimes.SlimeReduceEnergy(564603);
 		Assert.Equal(0.5f, slimes.slimeEnergySlider.value, 4);
