@@ -83,12 +83,12 @@ public class DungeonTests
 		slimes.SlimeReduceEnergy(752000);
 		Assert.Equal(0.9f, slimes.slimeEnergySlider.value, 4);
 
-		// A monster adds two energy a floor before the ring takes its share; the arrow leaves its speed alone.
+		// A monster adds two energy a floor before the ring takes its share; the arrow lengthens its attack interval as a slime's.
 		Stage.floorNum = 641;
 		slimes.SlimeInitializing();
 		Assert.Equal("monster", Stage.stageType);
 		Assert.Equal(62980, Stage.monsterAttackPower);
-		Assert.Equal(1f, Stage.monsterAttackSpeed, 3);
+		Assert.Equal(1.1f, Stage.monsterAttackSpeed, 3);
 		Assert.Equal(171600, Stage.monClearGold);
 		slimes.SlimeReduceEnergy(564603);
 		Assert.Equal(0.5f, slimes.slimeEnergySlider.value, 4);
@@ -129,6 +129,18 @@ public class DungeonTests
 		Assert.Equal(coins + 100, Coins);
 		Assert.Equal(stones + 2, (int)CoinManager.Instance.Stones);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheHitThatEmptiesAHerosEnergyRemovesIt()
+	{
+		using var game = new GameRun("Dungeon");
+		game.Run("wait 0.1");
+		var hero = GameObject.FindGameObjectWithTag("hero1");
+		Stage.monsterAttackPower = HeroInfoManager.Instance.heroEnergyNum[0];
+		hero.SendMessage("HeroDamageEffect");
+		game.Run("wait 0.02");
+		Assert.True(hero == null);
 	}
 
 	[Fact]
