@@ -90,7 +90,7 @@ public class BattleTests
 	[Fact]
 	public void TheHitThatEmptiesTheLastHerosEnergyLosesTheBattle()
 	{
-		using var game = Village(("LevelRareHero1", 1));
+		using var game = Village(("LevelRareHero1", 1), ("SavedGold", 10000));
 		game.Run("click God1 GoGodBattle");
 		Until(game, () => Stage().battleCondition == "play", 3);
 		God().godAttackNumFinal = HeroInfoManager.Instance.rareHeroEnergyNum[0];
