@@ -34,10 +34,8 @@ public class DefenseStageManager : MonoBehaviour {
     //numberCheck
     private void RefreshPointLabel()
     {
-        int num3 = (int)CoinManager.Instance.Coins;
-        goldLabel.text = GetCommaText(num3);
-        int num4 = (int)CoinManager.Instance.Rubys;
-        rubyLabel.text = GetCommaText(num4);
+        goldLabel.text = GetCommaText(CoinManager.Instance.Coins);
+        rubyLabel.text = GetCommaText(CoinManager.Instance.Rubys);
     }
     public string GetCommaText(int number)
     {

@@ -165,12 +165,9 @@ public class DungeonStageManager : MonoBehaviour
     //numberCheck
     private void RefreshPointLabel()
     {
-        int num3 = (int)CoinManager.Instance.Coins;
-        goldLabel.text = GetCommaText(num3);
-        int num4 = (int)CoinManager.Instance.Rubys;
-        rubyLabel.text = GetCommaText(num4);
-        int num5 = (int)CoinManager.Instance.Stones;
-        stoneLabel.text = GetCommaText(num5);
+        goldLabel.text = GetCommaText(CoinManager.Instance.Coins);
+        rubyLabel.text = GetCommaText(CoinManager.Instance.Rubys);
+        stoneLabel.text = GetCommaText(CoinManager.Instance.Stones);
         // The hero count is read from HeroTeamManager every frame.
         heroCountNumLabel.text = heroTeamManagerScript.heroAmount.ToString();
     }

@@ -5,18 +5,13 @@ public class GoldAnimation : MonoBehaviour
 {
 	public string pointType;
 
-	public GoldAnimation()
-	{
-	}
-
 	private void CoinAction()
 	{
-		Vector3 vector3 = new Vector3(Random.Range(-2f, 2f), Random.Range(-0f, -1.5f), 0f);
-		float single = Random.Range(0.5f, 1.5f);
-		base.gameObject.transform.DOJump(vector3, single, 1, 1f, false).SetEase(Ease.InOutQuad).SetRelative();
+		Vector3 jumpOffset = new Vector3(Random.Range(-2f, 2f), Random.Range(-0f, -1.5f), 0f);
+		float jumpPower = Random.Range(0.5f, 1.5f);
+		base.gameObject.transform.DOJump(jumpOffset, jumpPower, 1, 1f, false).SetEase(Ease.InOutQuad).SetRelative();
 		float scale = Random.Range(-0.3f, 0.5f);
-		Vector3 vector31 = new Vector3(scale, scale, 0f);
-		base.gameObject.transform.DOScale(vector31, 0.3f).SetEase(Ease.InOutQuint).SetLoops(1, LoopType.Yoyo).SetRelative();
+		base.gameObject.transform.DOScale(new Vector3(scale, scale, 0f), 0.3f).SetEase(Ease.InOutQuint).SetLoops(1, LoopType.Yoyo).SetRelative();
 		base.Invoke("DestroyCoin", 1f);
 	}
 

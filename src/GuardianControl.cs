@@ -5,10 +5,6 @@ public class GuardianControl : MonoBehaviour
 {
 	private Animator anim;
 
-	public GuardianControl()
-	{
-	}
-
 	private void AttackMotionRepeat()
 	{
 		base.StartCoroutine(this.AttackCondition());

@@ -37,10 +37,6 @@ public class GuardianListItem : MonoBehaviour
 
 	private GuardianPopUp guardianPopUpScript;
 
-	public GuardianListItem()
-	{
-	}
-
 	private void ListInfoLoad()
 	{
 		this.guardianLevel = StatController.instance.GetPrefsInt(string.Concat("guardian_", this.guardianListNum.ToString()));

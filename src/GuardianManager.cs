@@ -16,10 +16,6 @@ public class GuardianManager : MonoBehaviour
 
 	public int[] guardianNowNum;
 
-	public GuardianManager()
-	{
-	}
-
 	private void BigGuardianInstantiate()
 	{
 	}
@@ -32,44 +28,37 @@ public class GuardianManager : MonoBehaviour
 
 	public void ReloadGuardianData()
 	{
-		this.guardianNowNum = new int[(int)this.bigGuardianAnim.Length];
-		int prefsInt = StatController.instance.GetPrefsInt("guardian_1");
-		HeroInfoManager.Instance.guardianNowNum_1 = this.guardianBaseNum[0] + this.guardianUpgradeNum[0] * (prefsInt - 1);
+		this.guardianNowNum = new int[this.bigGuardianAnim.Length];
+		HeroInfoManager.Instance.guardianNowNum_1 = this.guardianBaseNum[0] + this.guardianUpgradeNum[0] * (StatController.instance.GetPrefsInt("guardian_1") - 1);
 		this.guardianNowNum[0] = HeroInfoManager.Instance.guardianNowNum_1;
-		int num = StatController.instance.GetPrefsInt("guardian_2");
-		HeroInfoManager.Instance.guardianNowNum_2 = this.guardianBaseNum[1] + this.guardianUpgradeNum[1] * (num - 1);
+		HeroInfoManager.Instance.guardianNowNum_2 = this.guardianBaseNum[1] + this.guardianUpgradeNum[1] * (StatController.instance.GetPrefsInt("guardian_2") - 1);
 		this.guardianNowNum[1] = HeroInfoManager.Instance.guardianNowNum_2;
-		int prefsInt1 = StatController.instance.GetPrefsInt("guardian_3");
-		HeroInfoManager.Instance.guardianNowNum_3 = this.guardianBaseNum[2] + this.guardianUpgradeNum[2] * (prefsInt1 - 1);
+		HeroInfoManager.Instance.guardianNowNum_3 = this.guardianBaseNum[2] + this.guardianUpgradeNum[2] * (StatController.instance.GetPrefsInt("guardian_3") - 1);
 		this.guardianNowNum[2] = HeroInfoManager.Instance.guardianNowNum_3;
-		int prefsInt2 = StatController.instance.GetPrefsInt("guardian_4");
-		HeroInfoManager.Instance.guardianNowNum_4 = this.guardianBaseNum[3] + this.guardianUpgradeNum[3] * (prefsInt2 - 1);
+		HeroInfoManager.Instance.guardianNowNum_4 = this.guardianBaseNum[3] + this.guardianUpgradeNum[3] * (StatController.instance.GetPrefsInt("guardian_4") - 1);
 		this.guardianNowNum[3] = HeroInfoManager.Instance.guardianNowNum_4;
-		int prefsInt3 = StatController.instance.GetPrefsInt("guardian_5");
-		HeroInfoManager.Instance.guardianNowNum_5 = this.guardianBaseNum[4] + this.guardianUpgradeNum[4] * (prefsInt3 - 1);
+		HeroInfoManager.Instance.guardianNowNum_5 = this.guardianBaseNum[4] + this.guardianUpgradeNum[4] * (StatController.instance.GetPrefsInt("guardian_5") - 1);
 		this.guardianNowNum[4] = HeroInfoManager.Instance.guardianNowNum_5;
-		int prefsInt4 = StatController.instance.GetPrefsInt("guardian_6");
-		HeroInfoManager.Instance.guardianNowNum_6 = this.guardianBaseNum[5] + this.guardianUpgradeNum[5] * (prefsInt4 - 1);
+		HeroInfoManager.Instance.guardianNowNum_6 = this.guardianBaseNum[5] + this.guardianUpgradeNum[5] * (StatController.instance.GetPrefsInt("guardian_6") - 1);
 		this.guardianNowNum[5] = HeroInfoManager.Instance.guardianNowNum_6;
-		int num1 = StatController.instance.GetPrefsInt("guardian_7");
-		HeroInfoManager.Instance.guardianNowNum_7 = this.guardianBaseNum[6] + this.guardianUpgradeNum[6] * (num1 - 1);
+		HeroInfoManager.Instance.guardianNowNum_7 = this.guardianBaseNum[6] + this.guardianUpgradeNum[6] * (StatController.instance.GetPrefsInt("guardian_7") - 1);
 		this.guardianNowNum[6] = HeroInfoManager.Instance.guardianNowNum_7;
 	}
 
 	private void CsvDataLoad()
 	{
-		this.guardianBaseNum = new int[(int)this.bigGuardianAnim.Length];
-		for (int i = 0; i < (int)this.bigGuardianAnim.Length; i++)
+		this.guardianBaseNum = new int[this.bigGuardianAnim.Length];
+		for (int i = 0; i < this.bigGuardianAnim.Length; i++)
 		{
 			this.guardianBaseNum[i] = (int)CsvLoader.Instance.guardianData[i]["BaseData"];
 		}
-		this.guardianUpgradeNum = new int[(int)this.bigGuardianAnim.Length];
-		for (int j = 0; j < (int)this.bigGuardianAnim.Length; j++)
+		this.guardianUpgradeNum = new int[this.bigGuardianAnim.Length];
+		for (int j = 0; j < this.bigGuardianAnim.Length; j++)
 		{
 			this.guardianUpgradeNum[j] = (int)CsvLoader.Instance.guardianData[j]["UpgradeData"];
 		}
-		this.guardianMaxNum = new int[(int)this.bigGuardianAnim.Length];
-		for (int k = 0; k < (int)this.bigGuardianAnim.Length; k++)
+		this.guardianMaxNum = new int[this.bigGuardianAnim.Length];
+		for (int k = 0; k < this.bigGuardianAnim.Length; k++)
 		{
 			this.guardianMaxNum[k] = (int)CsvLoader.Instance.guardianData[k]["MaxData"];
 		}

@@ -26,10 +26,6 @@ public class GuardianPopUp : MonoBehaviour
 
 	private GuardianManager guardianManagerScript;
 
-	public GuardianPopUp()
-	{
-	}
-
 	private void Awake()
 	{
 	}
@@ -37,12 +33,12 @@ public class GuardianPopUp : MonoBehaviour
 	public void ClickCallButton()
 	{
 		this.PurchaseCheckPopupClose();
-		int num = 0;
-		while (num < this.guardianAmount)
+		int guardianIndex = 0;
+		while (guardianIndex < this.guardianAmount)
 		{
-			if (this.guardianManagerScript.guardianNowNum[num] >= this.guardianManagerScript.guardianMaxNum[num])
+			if (this.guardianManagerScript.guardianNowNum[guardianIndex] >= this.guardianManagerScript.guardianMaxNum[guardianIndex])
 			{
-				num++;
+				guardianIndex++;
 			}
 			else
 			{
@@ -81,32 +77,29 @@ public class GuardianPopUp : MonoBehaviour
 		this.detailPopUp.SetActive(true);
 		this.detailGuardianName.text = ScriptLocalization.Get(string.Concat("Guardian/guardianName", guardianCallNum.ToString()));
 		this.detailGuardianInfo.text = ScriptLocalization.Get(string.Concat("Guardian/guardianStory", guardianCallNum.ToString()));
-		Vector3 vector3 = (guardianCallNum == 7 ? new Vector3(0f, -0.3f, -1f) : new Vector3(-0.1f, -0.23f, -1f));
-		UnityEngine.Object.Instantiate(this.guardianManagerScript.bigGuardianAnim[guardianCallNum - 1], vector3, Quaternion.identity);
+		Vector3 position = (guardianCallNum == 7 ? new Vector3(0f, -0.3f, -1f) : new Vector3(-0.1f, -0.23f, -1f));
+		UnityEngine.Object.Instantiate(this.guardianManagerScript.bigGuardianAnim[guardianCallNum - 1], position, Quaternion.identity);
 		this.calledGuardianInfo.SetActive(true);
 	}
 
 	private void GuardianCall()
 	{
-		bool flag = true;
-		while (flag)
+		bool searching = true;
+		while (searching)
 		{
-			int num = UnityEngine.Random.Range(1, 6);
-			UnityEngine.Debug.Log(string.Concat("Random Guardian Num : ", num));
-			if (this.guardianManagerScript.guardianNowNum[num - 1] < this.guardianManagerScript.guardianMaxNum[num - 1])
+			int guardianNum = UnityEngine.Random.Range(1, 6);
+			UnityEngine.Debug.Log(string.Concat("Random Guardian Num : ", guardianNum));
+			if (this.guardianManagerScript.guardianNowNum[guardianNum - 1] < this.guardianManagerScript.guardianMaxNum[guardianNum - 1])
 			{
-				int prefsInt = StatController.instance.GetPrefsInt(string.Concat("guardian_", num.ToString()));
-				int num1 = prefsInt + 1;
-				StatController.instance.SetPrefs(string.Concat("guardian_", num.ToString()), num1);
+				StatController.instance.SetPrefs(string.Concat("guardian_", guardianNum.ToString()), StatController.instance.GetPrefsInt(string.Concat("guardian_", guardianNum.ToString())) + 1);
 				this.guardianManagerScript.RefreshGuardianData();
 				CoinManager.Instance.RemoveRubys(200);
-				base.StartCoroutine(this.DetailPopUpOpen(num));
-				GameObject[] gameObjectArray = this.guardianListObject;
-				for (int i = 0; i < (int)gameObjectArray.Length; i++)
+				base.StartCoroutine(this.DetailPopUpOpen(guardianNum));
+				for (int i = 0; i < this.guardianListObject.Length; i++)
 				{
-					gameObjectArray[i].SendMessage("ListInfoLoad");
+					this.guardianListObject[i].SendMessage("ListInfoLoad");
 				}
-				flag = false;
+				searching = false;
 				break;
 			}
 			else
@@ -125,14 +118,14 @@ public class GuardianPopUp : MonoBehaviour
 
 	public void PurchaseCheckPopupOpen()
 	{
-		if ((int)CoinManager.Instance.Rubys >= 200)
+		if (CoinManager.Instance.Rubys >= 200)
 		{
-			int num = 0;
-			while (num < this.guardianAmount)
+			int guardianIndex = 0;
+			while (guardianIndex < this.guardianAmount)
 			{
-				if (this.guardianManagerScript.guardianNowNum[num] >= this.guardianManagerScript.guardianMaxNum[num])
+				if (this.guardianManagerScript.guardianNowNum[guardianIndex] >= this.guardianManagerScript.guardianMaxNum[guardianIndex])
 				{
-					num++;
+					guardianIndex++;
 				}
 				else
 				{

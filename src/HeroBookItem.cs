@@ -13,10 +13,6 @@ public class HeroBookItem : MonoBehaviour
 
 	private HeroBookManager heroBookManagerScript;
 
-	public HeroBookItem()
-	{
-	}
-
 	private void Awake()
 	{
 	}

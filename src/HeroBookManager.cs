@@ -11,10 +11,6 @@ public class HeroBookManager : MonoBehaviour
 
 	private int heroNum;
 
-	public HeroBookManager()
-	{
-	}
-
 	public void CloseDetail()
 	{
 		UnityEngine.Object.Destroy(GameObject.FindGameObjectWithTag("CallBgEffect"));
@@ -25,8 +21,7 @@ public class HeroBookManager : MonoBehaviour
 
 	public void OpenDetail()
 	{
-		Vector3 vector3 = new Vector3(1f, 0f, 0f);
-		UnityEngine.Object.Instantiate(this.heroBackEffect, vector3, Quaternion.identity);
+		UnityEngine.Object.Instantiate(this.heroBackEffect, new Vector3(1f, 0f, 0f), Quaternion.identity);
 		this.heroThumbList.SetActive(false);
 		this.heroDetailView.SetActive(true);
 	}

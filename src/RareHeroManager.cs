@@ -136,22 +136,16 @@ public class RareHeroManager : MonoBehaviour {
 			Instantiate(rareHeroInTown[inGameHeroNum_Right -1], rareHeroPosition3, Quaternion.identity);
 		}else{
 			if(activatedHeroAmount == 3){
-				int num1 = activatedHeroCheck[0];
-				int num2 = activatedHeroCheck[1];
-				int num3 = activatedHeroCheck[2];
-				Instantiate(rareHeroInTown[num1-1], rareHeroPosition1, Quaternion.identity);
-				Instantiate(rareHeroInTown[num2-1], rareHeroPosition2, Quaternion.identity);
-				Instantiate(rareHeroInTown[num3-1], rareHeroPosition3, Quaternion.identity);
+				Instantiate(rareHeroInTown[activatedHeroCheck[0]-1], rareHeroPosition1, Quaternion.identity);
+				Instantiate(rareHeroInTown[activatedHeroCheck[1]-1], rareHeroPosition2, Quaternion.identity);
+				Instantiate(rareHeroInTown[activatedHeroCheck[2]-1], rareHeroPosition3, Quaternion.identity);
 			}else{
 				if(activatedHeroAmount == 2){
-					int num1 = activatedHeroCheck[0];
-					int num2 = activatedHeroCheck[1];
-					Instantiate(rareHeroInTown[num1-1], rareHeroPosition1, Quaternion.identity);
-					Instantiate(rareHeroInTown[num2-1], rareHeroPosition2, Quaternion.identity);
+					Instantiate(rareHeroInTown[activatedHeroCheck[0]-1], rareHeroPosition1, Quaternion.identity);
+					Instantiate(rareHeroInTown[activatedHeroCheck[1]-1], rareHeroPosition2, Quaternion.identity);
 				}else{
 					if(activatedHeroAmount == 1){
-						int num1 = activatedHeroCheck[0];
-						Instantiate(rareHeroInTown[num1-1], rareHeroPosition1, Quaternion.identity);
+						Instantiate(rareHeroInTown[activatedHeroCheck[0]-1], rareHeroPosition1, Quaternion.identity);
 					}
 				}
 			}

@@ -4,10 +4,6 @@ public class ServerResultPopUp : MonoBehaviour
 {
 	private NavigationManager navigationManagerScript;
 
-	public ServerResultPopUp()
-	{
-	}
-
 	private void Awake()
 	{
 		this.navigationManagerScript = GameObject.Find("NavigationManager").GetComponent<NavigationManager>();

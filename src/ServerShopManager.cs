@@ -55,10 +55,6 @@ public class ServerShopManager : MonoBehaviour
 
 	private ObscuredString GID = string.Empty;
 
-	public ServerShopManager()
-	{
-	}
-
 	private void Start()
 	{
 		this.ResetItemData();
@@ -66,24 +62,24 @@ public class ServerShopManager : MonoBehaviour
 
 	public static string getMD5(string value)
 	{
-		UTF8Encoding uTF8Encoding = new UTF8Encoding();
-		byte[] bytes = uTF8Encoding.GetBytes(value);
-		MD5CryptoServiceProvider mD5CryptoServiceProvider = new MD5CryptoServiceProvider();
-		byte[] numArray = mD5CryptoServiceProvider.ComputeHash(bytes);
-		string empty = string.Empty;
-		for (int i = 0; i < (int)numArray.Length; i++)
+		UTF8Encoding enc = new UTF8Encoding();
+		byte[] originalBytes = enc.GetBytes(value);
+		MD5CryptoServiceProvider hashMD5 = new MD5CryptoServiceProvider();
+		byte[] encodedBytes = hashMD5.ComputeHash(originalBytes);
+		string result = string.Empty;
+		for (int i = 0; i < encodedBytes.Length; i++)
 		{
-			empty = string.Concat(empty, Convert.ToString(numArray[i], 16).PadLeft(2, '0'));
+			result = string.Concat(result, Convert.ToString(encodedBytes[i], 16).PadLeft(2, '0'));
 		}
-		return empty.PadLeft(32, '0');
+		return result.PadLeft(32, '0');
 	}
 
 	private void GetAnroidID()
 	{
-		this.ID = (ObscuredString)Singleton<GooglePlayManager>.Instance.player.playerId;
-		AndroidJavaObject @static = (new AndroidJavaClass("com.unity3d.player.UnityPlayer")).GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject androidJavaObject = @static.Call<AndroidJavaObject>("getContentResolver", new object[0]);
-		this.GID = (new AndroidJavaClass("android.provider.Settings$Secure")).CallStatic<string>("getString", new object[] { androidJavaObject, "android_id" });
+		this.ID = Singleton<GooglePlayManager>.Instance.player.playerId;
+		AndroidJavaObject currentActivity = (new AndroidJavaClass("com.unity3d.player.UnityPlayer")).GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver", new object[0]);
+		this.GID = (new AndroidJavaClass("android.provider.Settings$Secure")).CallStatic<string>("getString", new object[] { contentResolver, "android_id" });
 	}
 
 	public void PurchaseAction()
@@ -96,11 +92,11 @@ public class ServerShopManager : MonoBehaviour
 	{
 		if (Application.internetReachability != NetworkReachability.NotReachable)
 		{
-			string url = string.Format("http://game-server.example/heroevo_shop.php?Type={0}&ID={1}&SpeedPack={2}&CrazyPack={3}&AutoPack={4}&DragonPack={5}&StartPack1={6}&StartPack2={7}&StonePack1={8}&StonePack2={9}&GoldPack={10}&Ruby8000={11}&Ruby5000={12}&Ruby2000={13}&RubySet={14}&NewPack1={15}&NewPack2={16}&NewPack3={17}&NewPack4={18}&NewPack5={19}&Key={20}", new object[] { Uri.EscapeUriString("shopdata_upload"), Uri.EscapeUriString((string)this.ID), this.speedPack, this.crazyPack, this.autoPack, this.dragonPack, this.startPack1, this.startPack2, this.stonePack1, this.stonePack2, this.goldPack, this.ruby8000, this.ruby5000, this.ruby2000, this.rubySet, this.newPack1, this.newPack2, this.newPack3, this.newPack4, this.newPack5, ServerShopManager.getMD5(string.Concat("KEY_SALT_PLACEHOLDER", (string)this.ID, "shopdata")) });
-			WWW wWW = new WWW(url);
-			yield return wWW;
+			string url = string.Format("http://game-server.example/heroevo_shop.php?Type={0}&ID={1}&SpeedPack={2}&CrazyPack={3}&AutoPack={4}&DragonPack={5}&StartPack1={6}&StartPack2={7}&StonePack1={8}&StonePack2={9}&GoldPack={10}&Ruby8000={11}&Ruby5000={12}&Ruby2000={13}&RubySet={14}&NewPack1={15}&NewPack2={16}&NewPack3={17}&NewPack4={18}&NewPack5={19}&Key={20}", new object[] { Uri.EscapeUriString("shopdata_upload"), Uri.EscapeUriString(this.ID), this.speedPack, this.crazyPack, this.autoPack, this.dragonPack, this.startPack1, this.startPack2, this.stonePack1, this.stonePack2, this.goldPack, this.ruby8000, this.ruby5000, this.ruby2000, this.rubySet, this.newPack1, this.newPack2, this.newPack3, this.newPack4, this.newPack5, ServerShopManager.getMD5(string.Concat("KEY_SALT_PLACEHOLDER", this.ID, "shopdata")) });
+			WWW www = new WWW(url);
+			yield return www;
 			this.ResetItemData();
-			wWW.Dispose();
+			www.Dispose();
 		}
 	}
 
@@ -117,34 +113,33 @@ public class ServerShopManager : MonoBehaviour
 		{
 			if (couponData.Length != 0)
 			{
-				string url = string.Format("http://game-server.example/heroevo_dailycoupon.php?Type={0}&ID={1}&CouponNum={2}&Key={3}", new object[] { Uri.EscapeUriString("coupon_daily"), Uri.EscapeUriString((string)this.ID), Uri.EscapeDataString(couponData), ServerShopManager.getMD5(string.Concat("KEY_SALT_PLACEHOLDER", (string)this.ID, "dailycoupon")) });
-				WWW wWW = new WWW(url);
-				yield return wWW;
-				if (wWW.text == "NoCoupon")
+				string url = string.Format("http://game-server.example/heroevo_dailycoupon.php?Type={0}&ID={1}&CouponNum={2}&Key={3}", new object[] { Uri.EscapeUriString("coupon_daily"), Uri.EscapeUriString(this.ID), Uri.EscapeDataString(couponData), ServerShopManager.getMD5(string.Concat("KEY_SALT_PLACEHOLDER", this.ID, "dailycoupon")) });
+				WWW www = new WWW(url);
+				yield return www;
+				if (www.text == "NoCoupon")
 				{
 					this.messageLabel.text = ScriptLocalization.Get("DailyCoupon_nocoupon");
 				}
-				else if (wWW.text == "Used")
+				else if (www.text == "Used")
 				{
 					this.messageLabel.text = ScriptLocalization.Get("DailyCoupon_used");
 				}
-				else if (wWW.text == "Key Error")
+				else if (www.text == "Key Error")
 				{
 					this.messageLabel.text = ScriptLocalization.Get("server_result_nokey");
 				}
-				else if (wWW.error != null || wWW.text.Length == 0)
+				else if (www.error != null || www.text.Length == 0)
 				{
 					this.messageLabel.text = ScriptLocalization.Get("coupon_checkinternet");
 				}
 				else
 				{
 					this.messageLabel.text = ScriptLocalization.Get("DailyCoupon_reward");
-					char[] chrArray = new char[] { ';' };
-					string[] strArrays = wWW.text.Split(chrArray);
-					CoinManager.Instance.AddRubys((ObscuredInt)int.Parse(strArrays[0]));
-					CoinManager.Instance.AddStones((ObscuredInt)int.Parse(strArrays[1]));
+					string[] reward = www.text.Split(new char[] { ';' });
+					CoinManager.Instance.AddRubys(int.Parse(reward[0]));
+					CoinManager.Instance.AddStones(int.Parse(reward[1]));
 				}
-				wWW.Dispose();
+				www.Dispose();
 			}
 			else
 			{
