@@ -106,7 +106,7 @@ public class AllianceManager : MonoBehaviour {
 
 	public void startGame(string bundleId) // 실행하기.
 	{
-		bool flag = false;
+		bool lookupFailed = false;
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		AndroidJavaObject pm = currentActivity.Call<AndroidJavaObject>("getPackageManager");
@@ -118,10 +118,10 @@ public class AllianceManager : MonoBehaviour {
 		}
 		catch (System.Exception e)
 		{
-			flag = true;
+			lookupFailed = true;
 		}
 		
-		if(flag || launchIntent == null)
+		if(lookupFailed || launchIntent == null)
 		{
 			Application.OpenURL(string.Format("market://details?id={0}", bundleId));
 		}
@@ -186,7 +186,7 @@ public class AllianceManager : MonoBehaviour {
 			{
 				CPIData game = list.list[i];
 
-				GameObject appcopy = Instantiate(app) as GameObject;
+				GameObject appcopy = Instantiate(app);
 				appcopy.SetActive(true);
 				appcopy.transform.parent = table.transform;
 				appcopy.transform.localScale = Vector3.one;

@@ -39,12 +39,12 @@ public class Dracarys : MonoBehaviour {
 		// Seats opphero1 to opphero10 are each checked. Empty seats and a stopped battle get no
 		// damage.
 		for (int i = 0; i < 10; i++) {
-			GameObject oppTag = GameObject.FindGameObjectWithTag ("opphero" + (i + 1));
+			GameObject oppHero = GameObject.FindGameObjectWithTag ("opphero" + (i + 1));
 			// The int Range upper bound is exclusive, so each seat gets an independent roll of
 			// 5000 to 49999.
 			int attackNum = UnityEngine.Random.Range (5000, 50000);
-			if (HeroInfoManager.Instance.pvpPlayMode && oppTag != null) {
-				oppTag.SendMessage ("OppDamageEffect", attackNum);
+			if (HeroInfoManager.Instance.pvpPlayMode && oppHero != null) {
+				oppHero.SendMessage ("OppDamageEffect", attackNum);
 			}
 		}
 	}

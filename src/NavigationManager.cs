@@ -446,15 +446,15 @@ public class NavigationManager : MonoBehaviour
     void RefreshPointLabel()
     {
         //! gold
-        int goldNum = (int)CoinManager.Instance.Coins;
+        int goldNum = CoinManager.Instance.Coins;
         goldLabel.text = GetCommaText(goldNum);
         goldLabel2.text = GetCommaText(goldNum);
         //! ruby
-        int rubyNum = (int)CoinManager.Instance.Rubys;
+        int rubyNum = CoinManager.Instance.Rubys;
         rubyLabel.text = GetCommaText(rubyNum);
         rubyLabel2.text = GetCommaText(rubyNum);
         //! stone
-        int stoneNum = (int)CoinManager.Instance.Stones;
+        int stoneNum = CoinManager.Instance.Stones;
         stoneLabel.text = GetCommaText(stoneNum);
         stoneLabel2.text = GetCommaText(stoneNum);
     }

@@ -86,7 +86,7 @@ public class PVPHeroControlOppenent : MonoBehaviour {
 		Vector3 attackPosition = new Vector3 (attackEffectX, attackEffectY - 0.2f, 0f);
 		// Range(0, 4) gives 0 to 3, so the sound plays on about one attack in four.
 		int ranSoundNum = UnityEngine.Random.Range (0, 4);
-		GameObject attackEffectObj = Instantiate (pvpBattleManagerScript.oppAttackEffect, attackPosition, Quaternion.identity) as GameObject;
+		GameObject attackEffectObj = Instantiate (pvpBattleManagerScript.oppAttackEffect, attackPosition, Quaternion.identity);
 		attackEffectObj.GetComponent<PvpAttackOpp> ().targetSeatNum = targetUserNum;
 		attackEffectObj.GetComponent<PvpAttackOpp> ().heroIdNum = oppIdNum;
 		// Damage comes 0.7 s later and does not depend on the thrown effect. The target is looked
@@ -101,11 +101,11 @@ public class PVPHeroControlOppenent : MonoBehaviour {
 	/// chosen; if none is, targetUserNum is left unchanged.
 	/// </summary>
 	void TargetingUserHero(){
-		GameObject userTag = GameObject.FindGameObjectWithTag("userhero" + targetUserNum.ToString());
-		if (userTag == null) {
+		GameObject userHero = GameObject.FindGameObjectWithTag("userhero" + targetUserNum.ToString());
+		if (userHero == null) {
 			for (int i = 1; i < 11; i++) {
-				userTag = GameObject.FindGameObjectWithTag("userhero" + i.ToString());
-				if (userTag != null) {
+				userHero = GameObject.FindGameObjectWithTag("userhero" + i.ToString());
+				if (userHero != null) {
 					targetUserNum = i;
 					break;
 				}
@@ -113,9 +113,9 @@ public class PVPHeroControlOppenent : MonoBehaviour {
 		}
 	}
 	void UserHeroDamage(){
-		GameObject userTag = GameObject.FindGameObjectWithTag("userhero" + targetUserNum.ToString());
-		if (HeroInfoManager.Instance.pvpPlayMode && userTag != null) {
-			userTag.SendMessage ("HeroDamageEffect", attackPower);
+		GameObject userHero = GameObject.FindGameObjectWithTag("userhero" + targetUserNum.ToString());
+		if (HeroInfoManager.Instance.pvpPlayMode && userHero != null) {
+			userHero.SendMessage ("HeroDamageEffect", attackPower);
 		}
 	}
 	public void OppDamageEffect(int heroAttack){

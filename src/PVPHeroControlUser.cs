@@ -86,7 +86,7 @@ public class PVPHeroControlUser : MonoBehaviour {
 		Vector3 attackPosition = new Vector3 (attackEffectX, attackEffectY - 0.2f, 0f);
 		// Range(0, 4) gives 0 to 3, so the sound plays on about one attack in four.
 		int ranSoundNum = UnityEngine.Random.Range (0, 4);
-		GameObject attackEffectObj = Instantiate (pvpBattleManagerScript.userAttackEffect, attackPosition, Quaternion.identity) as GameObject;
+		GameObject attackEffectObj = Instantiate (pvpBattleManagerScript.userAttackEffect, attackPosition, Quaternion.identity);
 		attackEffectObj.GetComponent<PvpAttackUser> ().targetSeatNum = targetOppNum;
 		attackEffectObj.GetComponent<PvpAttackUser> ().heroIdNum = heroIdNum;
 		// Damage comes 0.7 s later and does not depend on the thrown effect. The target is looked
@@ -101,11 +101,11 @@ public class PVPHeroControlUser : MonoBehaviour {
 	/// is chosen; if none is, targetOppNum is left unchanged.
 	/// </summary>
 	void TargetingOppHero(){
-		GameObject oppTag = GameObject.FindGameObjectWithTag("opphero" + targetOppNum.ToString());
-		if (oppTag == null) {
+		GameObject oppHero = GameObject.FindGameObjectWithTag("opphero" + targetOppNum.ToString());
+		if (oppHero == null) {
 			for (int i = 1; i < 11; i++) {
-				oppTag = GameObject.FindGameObjectWithTag("opphero" + i.ToString());
-				if (oppTag != null) {
+				oppHero = GameObject.FindGameObjectWithTag("opphero" + i.ToString());
+				if (oppHero != null) {
 					targetOppNum = i;
 					break;
 				}
@@ -113,9 +113,9 @@ public class PVPHeroControlUser : MonoBehaviour {
 		}
 	}
 	void OppenentDamage(){
-		GameObject oppTag = GameObject.FindGameObjectWithTag("opphero" + targetOppNum.ToString());
-		if (HeroInfoManager.Instance.pvpPlayMode && oppTag != null) {
-			oppTag.SendMessage ("OppDamageEffect", attackPower);
+		GameObject oppHero = GameObject.FindGameObjectWithTag("opphero" + targetOppNum.ToString());
+		if (HeroInfoManager.Instance.pvpPlayMode && oppHero != null) {
+			oppHero.SendMessage ("OppDamageEffect", attackPower);
 		}
 	}
 	void HeroDamageEffect(int oppAttack){

@@ -27,14 +27,14 @@ public class PvpServerManager : MonoBehaviour {
 
 	public static string getMD5(string value){
 		UTF8Encoding ue = new UTF8Encoding();
-		byte[] je = ue.GetBytes(value);
+		byte[] valueBytes = ue.GetBytes(value);
 		MD5CryptoServiceProvider csp = new MD5CryptoServiceProvider();
-		byte[] jeje = csp.ComputeHash(je);
+		byte[] hashBytes = csp.ComputeHash(valueBytes);
 		string hash = string.Empty;
 		 
-		for (int i = 0; i < jeje.Length; i++)
+		for (int i = 0; i < hashBytes.Length; i++)
 		{
-		    hash += System.Convert.ToString(jeje[i], 16).PadLeft(2, '0');
+		    hash += System.Convert.ToString(hashBytes[i], 16).PadLeft(2, '0');
 		}
 		 
 	    return hash.PadLeft(32, '0');

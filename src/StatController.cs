@@ -308,26 +308,26 @@ public class StatController : MonoBehaviour {
 
 	public float GetPrefsFloat (string PrefsKey)
 	{
-		float ReadIntValue = 0.00f;
+		float ReadFloatValue = 0.00f;
 
 		if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey(PrefsKey))
 		{
-			ReadIntValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat(PrefsKey);
+			ReadFloatValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetFloat(PrefsKey);
 		}
 
-		return ReadIntValue;
+		return ReadFloatValue;
 	}
 
 	public string GetPrefsString (string PrefsKey)
 	{
-		string ReadIntValue = string.Empty;
+		string ReadStringValue = string.Empty;
 
 		if(CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.HasKey(PrefsKey))
 		{
-			ReadIntValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(PrefsKey);
+			ReadStringValue = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetString(PrefsKey);
 		}
 
-		return ReadIntValue;
+		return ReadStringValue;
 	}
 
 	public void SaveAllPrefs ()
