@@ -4,7 +4,7 @@ public class BattleHeroManager : MonoBehaviour {
 	public GameObject[] rareHeroCharacter;
 	public GameObject[] rareHeroAttackEffect;
 	public GameObject heroDamageEffect;
-	private Vector3 MonsterPosition;
+	private Vector3 heroPosition;
 	private Vector3 effectPosition;
 	public tk2dUIProgressBar progressBar;	
 	public int rareHeroTypeAmount;
@@ -51,8 +51,8 @@ public class BattleHeroManager : MonoBehaviour {
 				// Stores 1-based hero type numbers, so type index 0 is saved as 1.
 				activatedHeroCheck[countNum] = i+1;
 				float xPosition = Random.Range(-5.5f, 0.5f);
-				MonsterPosition = new Vector3 (xPosition, -0.62f, 0f);
-				Instantiate (rareHeroCharacter [i], MonsterPosition, Quaternion.identity);
+				heroPosition = new Vector3 (xPosition, -0.62f, 0f);
+				Instantiate (rareHeroCharacter [i], heroPosition, Quaternion.identity);
 				countNum++;
 				heroAmount++;
 			}

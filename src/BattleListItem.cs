@@ -50,7 +50,7 @@ public class BattleListItem : MonoBehaviour {
 	
 	public void GoGodBattle(){
 	
-		if(battleCostNum <= (Int32)CoinManager.Instance.Coins){
+		if(battleCostNum <= CoinManager.Instance.Coins){
 			// Coins are taken only when at least one hero is owned. Otherwise a message is shown
 			// and nothing is spent.
 			if(rareHeroManagerScript.activatedHeroAmount!=0){

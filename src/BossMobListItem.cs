@@ -69,7 +69,7 @@ public class BossMobListItem : MonoBehaviour
 
     public void RequestBossCallByRuby()
     {
-        if ((int)CoinManager.Instance.Rubys >= callCostNum)
+        if (CoinManager.Instance.Rubys >= callCostNum)
         {
             CoinManager.Instance.RemoveRubys(callCostNum);
             defenseManagerScript.BossCallByRuby(bossListNum - 1);

@@ -25,8 +25,8 @@ public class DefenseManager : MonoBehaviour
     private string rewardTypeName;
 
     private NavigationManager navigationManagerScript;
-    private IEnumerator coroutine1;
-    private IEnumerator coroutine2;
+    private IEnumerator bossCallActionRoutine;
+    private IEnumerator bossCallTimeRoutine;
     void Awake()
     {
         navigationManagerScript = GameObject.Find("NavigationManager").GetComponent<NavigationManager>();
@@ -76,10 +76,10 @@ public class DefenseManager : MonoBehaviour
 
         bossClearLevel = StatController.instance.GetPrefsInt("bossClear");
 
-        coroutine1 = BossCallAction();
-        coroutine2 = BossCallTime(bossCallTimeMax);
+        bossCallActionRoutine = BossCallAction();
+        bossCallTimeRoutine = BossCallTime(bossCallTimeMax);
 
-        StartCoroutine(coroutine1);
+        StartCoroutine(bossCallActionRoutine);
 
         timeLabel.gameObject.SetActive(true);
         timeLabe2Object.gameObject.SetActive(true);
@@ -92,7 +92,7 @@ public class DefenseManager : MonoBehaviour
         {
             bossCallTimeNow = StatController.instance.GetPrefsInt("bossCallTimeNow");
 
-            StartCoroutine(coroutine2);
+            StartCoroutine(bossCallTimeRoutine);
 
             yield return new WaitForSeconds((bossCallTimeMax - bossCallTimeNow));
             BossInstantiate();
@@ -118,9 +118,9 @@ public class DefenseManager : MonoBehaviour
 
             StatController.instance.SetPrefs("bossCallTimeNow", currentTime);
 
-            int imsiTime = 600 - (600 * currentTime / 600);
-            float minute = Mathf.FloorToInt(imsiTime / 60);
-            float second = imsiTime % 60;
+            int remainingSeconds = 600 - (600 * currentTime / 600);
+            float minute = Mathf.FloorToInt(remainingSeconds / 60);
+            float second = remainingSeconds % 60;
 
             timeLabel.text = string.Format("{0:00}:{1:00}", minute, second);
             timeLabel2.text = string.Format("{0:00}:{1:00}", minute, second);
@@ -135,8 +135,8 @@ public class DefenseManager : MonoBehaviour
 
     public void BossCallByRuby(int boss)
     {
-        StopCoroutine(coroutine1);
-        StopCoroutine(coroutine2);
+        StopCoroutine(bossCallActionRoutine);
+        StopCoroutine(bossCallTimeRoutine);
 
         nowbossNum = boss;
         BossInstantiateRun();
@@ -150,10 +150,9 @@ public class DefenseManager : MonoBehaviour
             StatController.instance.SetPrefs("bossClear", nowbossNum + 1);
 
             int challengeLevel = nowbossNum + 1;
-            SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore("new leaderboard3", (long)challengeLevel);
+            SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.SubmitScore("new leaderboard3", challengeLevel);
 
-            int challengeLevel1 = StatController.instance.GetPrefsInt("bossClear");
-            if (challengeLevel1 == 5)
+            if (StatController.instance.GetPrefsInt("bossClear") == 5)
             {
                 SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.UnlockAchievement("new achievment3");
             }

@@ -49,18 +49,18 @@ public class DungeonListItem : MonoBehaviour
                 // The counter runs from 0 to 5; starting at 0, the interstitial shows on every
                 // sixth entry and the counter then resets. When "AdmobCheck" is "off" no counting
                 // happens.
-                int key5 = StatController.instance.GetPrefsInt("AdmobFullBannerView");
-                if (key5 >= 5)
+                int fullBannerViewCount = StatController.instance.GetPrefsInt("AdmobFullBannerView");
+                if (fullBannerViewCount >= 5)
                 {
-                    key5 = 0;
-                    StatController.instance.SetPrefs("AdmobFullBannerView", key5);
+                    fullBannerViewCount = 0;
+                    StatController.instance.SetPrefs("AdmobFullBannerView", fullBannerViewCount);
                     UM_AdManager.ShowInterstitialAd();
                     SceneManager.LoadScene("Dungeon");
                 }
                 else
                 {
-                    key5++;
-                    StatController.instance.SetPrefs("AdmobFullBannerView", key5);
+                    fullBannerViewCount++;
+                    StatController.instance.SetPrefs("AdmobFullBannerView", fullBannerViewCount);
                     SceneManager.LoadScene("Dungeon");
                 }
             }

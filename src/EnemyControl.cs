@@ -33,10 +33,9 @@ public class EnemyControl : MonoBehaviour {
 		}
 	}
 	public void SlimeDamage(int heroAttack){
-		int labelNum = heroAttack;
 		// The text is set on the label before it is cloned, so a heroAttack of 25 shows "-25" on
 		// the copy.
-		damageNumLabel.text = "-"+labelNum.ToString ();
+		damageNumLabel.text = "-"+heroAttack.ToString ();
 		if (!damageIng) {
 			damageIng = true;
 			transform.DOShakePosition (0.08f,0.08f,1,2,false,false).SetEase(Ease.InOutCubic).SetRelative().OnComplete(DamageClear);

@@ -89,8 +89,7 @@ public class GodBattleControl : MonoBehaviour {
 		
 		
 	public void MonsterDamage(int heroAttack){
-		int damageNum = heroAttack;
-		damageNumLabel.text = "-"+damageNum.ToString();
+		damageNumLabel.text = "-"+heroAttack.ToString();
 		
 		// damageIng keeps hits from stacking shakes. It clears when the shake completes.
 		if(!damageIng){

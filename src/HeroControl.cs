@@ -151,16 +151,16 @@ public class HeroControl : MonoBehaviour {
 		target = GameObject.FindGameObjectsWithTag ("hero" + heroIdNum);
 		
 		
-		foreach (GameObject heroname in target) {
-			heroname.SendMessage ("EvolutionMoving");
+		foreach (GameObject hero in target) {
+			hero.SendMessage ("EvolutionMoving");
 		}
 		
 		yield return new WaitForSeconds(0.5f);
 		
 		
 		
-		foreach (GameObject heroname in target) {
-			Destroy (heroname.gameObject);
+		foreach (GameObject hero in target) {
+			Destroy (hero.gameObject);
 		}
 		
 		heroManagerScript.evolutionHeroAmount = (target.Length);
@@ -184,8 +184,7 @@ public class HeroControl : MonoBehaviour {
 		
 		
 		Vector3 uPos = new Vector3 (Input.mousePosition.x - posX, Input.mousePosition.y - posY, dist.z);
-		Vector3 uPos1 = Camera.main.ScreenToWorldPoint(uPos);
-		transform.position = uPos1;
+		transform.position = Camera.main.ScreenToWorldPoint(uPos);
 
 
 		
@@ -280,8 +279,7 @@ public class HeroControl : MonoBehaviour {
 	void Update () 
 	{
 		mySprite = this.gameObject.GetComponent<tk2dSprite>();
-		Vector3 temp = new Vector3(transform.position.x,transform.position.y,transform.position.y);
-		mySprite.transform.position = temp;
+		mySprite.transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.y);
 
 	}
 	

@@ -73,16 +73,16 @@ public class HeroDefenseManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// value replaces scale.x, where 1 or -1 flips the sprite, and value2 replaces local x. Any x
+	/// scaleX replaces scale.x, where 1 or -1 flips the sprite, and positionX replaces local x. Any x
 	/// scale or position set in the editor is overwritten.
 	/// </summary>
-	public void FlipCharacter (int value,float value2){
+	public void FlipCharacter (int scaleX,float positionX){
 		Vector3 scale = heroSprite.gameObject.transform.localScale;
-		scale.x = value;
+		scale.x = scaleX;
 		heroSprite.gameObject.transform.localScale = scale;
-		Vector3 scale2 = heroSprite.gameObject.transform.localPosition;
-		scale2.x = value2;
-		heroSprite.gameObject.transform.localPosition = scale2;
+		Vector3 position = heroSprite.gameObject.transform.localPosition;
+		position.x = positionX;
+		heroSprite.gameObject.transform.localPosition = position;
 	}
 	/// <summary>
 	/// Shows the attack frame for 0.1 s, the same length as the hit window.

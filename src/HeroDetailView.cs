@@ -105,8 +105,8 @@ public class HeroDetailView : MonoBehaviour {
 		
 		for (int i=1; i < (HeroInfoManager.Instance.heroesGetNum + 1); i ++) {
 			target = GameObject.FindGameObjectsWithTag ("hero" + i);
-			foreach (GameObject heroname in target) {
-				Destroy (heroname.gameObject);
+			foreach (GameObject hero in target) {
+				Destroy (hero.gameObject);
 			}
 		}
 

@@ -150,7 +150,7 @@ public class HeroDungeonControl : MonoBehaviour {
 		float putEffectPosX = gameObject.transform.position.x;
 		float putEffectPosY = gameObject.transform.position.y;
 		Vector3 putEffectPos = new Vector3 (putEffectPosX, putEffectPosY, 0);
-		GameObject effect1 = Instantiate (heroTeamManagerScript.heroDamageEffect, putEffectPos, Quaternion.identity);
+		GameObject damageEffect = Instantiate (heroTeamManagerScript.heroDamageEffect, putEffectPos, Quaternion.identity);
 
 		// 대미지 폰트 표시
 		int monsterDamageNum = dungeonStageManagerScript.monsterAttackPower;
@@ -158,7 +158,7 @@ public class HeroDungeonControl : MonoBehaviour {
 		float putNumPosX = gameObject.transform.position.x - 0.35f;
 		float putNumPosY = gameObject.transform.position.y + 0.2f;
 		Vector3 putNumPos = new Vector3 (putNumPosX, putNumPosY, 0);
-		tk2dTextMesh effect2 = Instantiate (damageNumLabel, putNumPos, Quaternion.identity);
+		tk2dTextMesh damageNumText = Instantiate (damageNumLabel, putNumPos, Quaternion.identity);
 
 		if (dungeonStageManagerScript.dungeonCondition != "stop") {
 			HeroReduceEnergy();

@@ -13,7 +13,7 @@ public class HeroManager : MonoBehaviour {
 	int heroRestNum;
 	int heroGetNum;
 
-	Vector3 MonsterPosition;
+	Vector3 heroPosition;
 	Vector3 effectPosition;
 
 	public GameObject[] heroAttackObject;
@@ -55,7 +55,7 @@ public class HeroManager : MonoBehaviour {
 					float posX = float.Parse(PositionData[0]);
 					float posY = float.Parse(PositionData[1]);
 					
-					MonsterPosition = new Vector3(posX, posY, 0);
+					heroPosition = new Vector3(posX, posY, 0);
 					
 				}else {
 
@@ -63,11 +63,11 @@ public class HeroManager : MonoBehaviour {
 					float positionX = Random.Range(-2.0f, 2.0f);
 					float positionY = Random.Range(-0.8f, 0.8f);
 					
-					MonsterPosition = new Vector3(positionX, positionY, 0);
+					heroPosition = new Vector3(positionX, positionY, 0);
 				}
 
 
-				GameObject heroName = (GameObject)Instantiate (heroObjectList[i], MonsterPosition, Quaternion.identity);
+				GameObject heroObject = Instantiate (heroObjectList[i], heroPosition, Quaternion.identity);
 			}
 		}
 
@@ -123,13 +123,13 @@ public class HeroManager : MonoBehaviour {
 			float positionX = Random.Range(-1.0f, 1.0f);
 			float positionY = Random.Range(-1.0f, 1.0f);
 			
-			MonsterPosition = new Vector3(positionX, positionY, 0);
+			heroPosition = new Vector3(positionX, positionY, 0);
 
 			effectPosition = new Vector3(0, -0.2f, 0);
 
-			GameObject heroName = (GameObject)Instantiate (heroObjectList[evolutionTargetNum-1], MonsterPosition, Quaternion.identity);
+			GameObject heroObject = Instantiate (heroObjectList[evolutionTargetNum-1], heroPosition, Quaternion.identity);
 
-			GameObject effectName = (GameObject)Instantiate (heroEvolutionEffect, effectPosition, Quaternion.identity);
+			GameObject effectObject = Instantiate (heroEvolutionEffect, effectPosition, Quaternion.identity);
 
 		}
 	
@@ -137,9 +137,9 @@ public class HeroManager : MonoBehaviour {
 			float positionX = Random.Range(-1.0f, 1.0f);
 			float positionY = Random.Range(-1.0f, 1.0f);
 			
-			MonsterPosition = new Vector3(positionX, positionY, 0);
+			heroPosition = new Vector3(positionX, positionY, 0);
 			
-			GameObject heroName = (GameObject)Instantiate (heroObjectList[evolutionSourceNum-1], MonsterPosition, Quaternion.identity);
+			GameObject heroObject = Instantiate (heroObjectList[evolutionSourceNum-1], heroPosition, Quaternion.identity);
 
 		}
 
@@ -153,13 +153,13 @@ public class HeroManager : MonoBehaviour {
 		float positionX = Random.Range(-3.0f, 3.0f);
 		float positionY = Random.Range(0, 0.8f);
 		
-		MonsterPosition = new Vector3(positionX, positionY, 0);
+		heroPosition = new Vector3(positionX, positionY, 0);
 
 		effectPosition = new Vector3(positionX, positionY-0.2f, 0);
 
-		GameObject heroName = (GameObject)Instantiate (heroObjectList[heroNum], MonsterPosition, Quaternion.identity);
+		GameObject heroObject = Instantiate (heroObjectList[heroNum], heroPosition, Quaternion.identity);
 
-		GameObject effectName = (GameObject)Instantiate (heroSpawnEffect, effectPosition, Quaternion.identity);
+		GameObject effectObject = Instantiate (heroSpawnEffect, effectPosition, Quaternion.identity);
 
 		HeroInfoManager.Instance.HeroGetSave (heroNum + 1, 1);
 		HeroAmountCheck ();
@@ -183,7 +183,7 @@ public class HeroManager : MonoBehaviour {
 		HeroInfoManager.Instance.dontTouchHeroes = true;
 
 		effectPosition = new Vector3(-0.3f, -1.7f, 0);
-		GameObject heroName = (GameObject)Instantiate (newHeroEffect, effectPosition, Quaternion.identity);
+		GameObject newHeroEffectObject = Instantiate (newHeroEffect, effectPosition, Quaternion.identity);
 
 		Invoke ("NewHeroPopupClose", 10.0f);
 		

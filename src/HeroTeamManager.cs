@@ -10,7 +10,7 @@ public class HeroTeamManager : MonoBehaviour {
 	public GameObject[] heroObjectList; // 등장하는 히어로들
 	public GameObject[] heroAttackEffect; // 공격 이펙트
 	public GameObject heroDamageEffect; // 슬라임이 히어로를 때릴때 나는 이펙트
-	private Vector3 MonsterPosition; // 히어로가 생기는 위치
+	private Vector3 heroPosition; // 히어로가 생기는 위치
 	private Vector3 effectPosition; // 플레이에 진입할때 나오는 이펙트 위치
 	public tk2dUIProgressBar progressBar;	
 	public int heroAmount;
@@ -58,8 +58,8 @@ public class HeroTeamManager : MonoBehaviour {
 		for (int i = 0; i < HeroInfoManager.Instance.heroesGetNum; i++) {			
 			for (int a = 0; a < HeroInfoManager.Instance.heroesAmount [i]; a++) {
 				float heroToPos = Random.Range (-5.5f, -0.8f);
-				MonsterPosition = new Vector3 (heroToPos, -0.62f, 0);
-				GameObject heroGameObject = Instantiate (heroObjectList [i], MonsterPosition, Quaternion.identity);
+				heroPosition = new Vector3 (heroToPos, -0.62f, 0);
+				GameObject heroGameObject = Instantiate (heroObjectList [i], heroPosition, Quaternion.identity);
 
 				heroAmount++;
 			}

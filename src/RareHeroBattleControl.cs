@@ -107,11 +107,11 @@ public class RareHeroBattleControl : MonoBehaviour
         int damageSum = godManagerScript.godAttackNumFinal;
         damageNumLabel.text = "-" + damageSum.ToString();
 
-        float effectPosX1 = gameObject.transform.position.x - 1f;
-        float effectPosY1 = gameObject.transform.position.y + 0.2f;
+        float damageNumPosX = gameObject.transform.position.x - 1f;
+        float damageNumPosY = gameObject.transform.position.y + 0.2f;
 
-        Vector3 effectPosition1 = new Vector3(effectPosX1, effectPosY1, 0f);
-        Instantiate(damageNumLabel, effectPosition1, Quaternion.identity);
+        Vector3 damageNumPosition = new Vector3(damageNumPosX, damageNumPosY, 0f);
+        Instantiate(damageNumLabel, damageNumPosition, Quaternion.identity);
 
         if (battleStageManagerScript.battleCondition != "stop")
         {

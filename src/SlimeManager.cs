@@ -95,22 +95,22 @@ public class SlimeManager : MonoBehaviour {
 		if (monType == "slime") {
 			// Slime & Monster 에너지 // 반지 아이템 착용시에 감소 효과를 줌
 			int slimeDefaultEnergyNum = (int)CsvLoader.Instance.monData [target] ["SlimeEnergy"];
-			int normalPercentNum = HeroInfoManager.Instance.powerUpNowNum_Ring;
-			int slimeResultEnergyNum = slimeDefaultEnergyNum - (slimeDefaultEnergyNum * normalPercentNum / 100);
+			int slimeEnergyPercentNum = HeroInfoManager.Instance.powerUpNowNum_Ring;
+			int slimeResultEnergyNum = slimeDefaultEnergyNum - (slimeDefaultEnergyNum * slimeEnergyPercentNum / 100);
 
 			slimeMaxEnergy = slimeResultEnergyNum;
 
 			// Slime & Monster 공격력 // 방패 아이템 착용시에 감소 효과를 줌
 			int slimeDefaultPowerNum = (int)CsvLoader.Instance.monData [target] ["SlimePower"];
-			int monPercentNum = HeroInfoManager.Instance.powerUpNowNum_Shield;
-			int slimeResultPowerNum = slimeDefaultPowerNum - (slimeDefaultPowerNum * monPercentNum / 100);
+			int slimePowerPercentNum = HeroInfoManager.Instance.powerUpNowNum_Shield;
+			int slimeResultPowerNum = slimeDefaultPowerNum - (slimeDefaultPowerNum * slimePowerPercentNum / 100);
 
 			dungeonStageManagerScript.monsterAttackPower = slimeResultPowerNum;
 
 			// Slime & Monster 공격 속도 // 화살 아이템 착용시에 증가 효과를 줌 
 			float slimeDefaultSpeedNum = (float)CsvLoader.Instance.monData [target] ["SlimeSpeed"];
-			float slimePercentNum = HeroInfoManager.Instance.powerUpNowNum_Arrow * 0.01f;
-			float slimeResultSpeedNum = slimeDefaultSpeedNum + (slimeDefaultSpeedNum * slimePercentNum);
+			float slimeSpeedPercentNum = HeroInfoManager.Instance.powerUpNowNum_Arrow * 0.01f;
+			float slimeResultSpeedNum = slimeDefaultSpeedNum + (slimeDefaultSpeedNum * slimeSpeedPercentNum);
 
 			dungeonStageManagerScript.monsterAttackSpeed = slimeResultSpeedNum;
 
@@ -138,8 +138,8 @@ public class SlimeManager : MonoBehaviour {
 
 			// Slime & Monster 공격력 // 방패 아이템 착용시에 감소 효과를 줌
 			int monDefaultPowerNum = (int)CsvLoader.Instance.monData [target] ["MonPower"];
-			int slimePercentNum = HeroInfoManager.Instance.powerUpNowNum_Shield;
-			int monResultPowerNum = monDefaultPowerNum - (monDefaultPowerNum * slimePercentNum / 100);
+			int monPowerPercentNum = HeroInfoManager.Instance.powerUpNowNum_Shield;
+			int monResultPowerNum = monDefaultPowerNum - (monDefaultPowerNum * monPowerPercentNum / 100);
 
 			dungeonStageManagerScript.monsterAttackPower = monResultPowerNum;
 
