@@ -101,11 +101,11 @@ public class BossControl : MonoBehaviour
 
         }
 
-        float effectPosX1 = gameObject.transform.position.x - 0.35f;
-        float effectPosY1 = gameObject.transform.position.y + 0.6f;
+        float damageNumPosX = gameObject.transform.position.x - 0.35f;
+        float damageNumPosY = gameObject.transform.position.y + 0.6f;
 
-        Vector3 effectPosition1 = new Vector3(effectPosX1, effectPosY1, 0f);
-        Instantiate(damageNumLabel, effectPosition1, Quaternion.identity);
+        Vector3 damageNumPosition = new Vector3(damageNumPosX, damageNumPosY, 0f);
+        Instantiate(damageNumLabel, damageNumPosition, Quaternion.identity);
 
     }
     void DeadAction()
